@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ParticleCollisionEvent : MonoBehaviour
+{
+    void OnParticleCollision(GameObject other)
+    {
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.On_RoleDeathByPoisonGas, other);
+    }
+
+}

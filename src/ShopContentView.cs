@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ShopContentView : MonoBehaviour
+{
+	public UISprite bg;
+
+	public UILabel title;
+
+	public UIGrid grid;
+
+	public ShopItem shopItem;
+}

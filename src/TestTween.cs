@@ -1,0 +1,7 @@
+/*
+ * An empty MonoBehaviour: attaching it adds no fields and no behaviour.
+ */
+using UnityEngine;
+
+public class TestTween : MonoBehaviour {
+}

@@ -1,0 +1,44 @@
+public class ViewNames
+{
+	public const string m_TurntableViewModule = "m_TurntableViewModule";
+	public const string m_RankingViewModule = "m_RankingViewModule";
+	public const string BoxWindowUI = "UIBoxWindowView";
+	public const string TurntableTipsViewModule = "TurntableTipsViewModule";
+	public const string WarningViewModule = "WarningViewModule";
+	public const string LadderInstantViewModule = "LadderInstantViewModule";
+	public const string HOME_UI_VIEW = "HomeUIViewModule";
+	public const string LEVEL_SELECT_UI_VIEW = "LevelSelectUIViewModule";
+	public const string GAME_RESULT_UI_VIEW = "GameResultUIViewModule";
+	public const string GAME_CONTINUE_UI_VIEW = "GameContinueUIViewModule";
+	public const string GAME_PLAY_UI_VIEW = "GameplayUIViewModule";
+	public const string MODEL_DIALOG_UI_VIEW = "ModelDialogUIViewModule";
+	public static string REPORT_VIEW = "ReportViewModule";
+	public static string PLAY_VIEW = "PlayViewModule";
+	public static string GAME_START_VIEW = "GameStartViewModule";
+	public static string TOSCORE = "ToScoreViewModule";
+	public static string ROLELOCK = "RoleLockViewModule";
+	public static string EXIT_VIEW = "ExitViewModule";
+	public static string SETTING = "SettingViewModule";
+	public static string SHARE = "ShareViewModule";
+	public static string ADVERTISEMENT = "AdvertisementViewModule";
+	public static string Chest = "ChestViewModule";
+	public static string OPENBOX_VIEW = "OpenBoxViewModule";
+	public static string RESPAWN = "RespawnViewModule";
+	public static string Role = "RoleViewModule";
+	public static string PromptUI = "PromptViewModule";
+	public static string TipsUI = "TipsUIViewModule";
+	public static string ThemeUI = "ThemeUIViewModule";
+	public static string ShopUI = "ShopUI";
+	public static string LadderUI = "LadderUI";
+	public static string SaleViewModule = "SaleViewModule";
+	public static string SurprisViewModule = "SurprisViewModule";
+	public static string LvlUI = "LevelViewModule";
+	public static string CustomspassUI = "CustomspassViewModule";
+	public static string CustomspassUI_2 = "Customspass_2ViewModule";
+	public static string LevelBoxUI = "LevelBoxViewModule";
+	public static string ColliderUI = "ColliderViewModule";
+	public static string TutorialViewModule = "TutorialViewModule";
+	public static string SaleToolsViewModule = "SaleToolsViewModule";
+	public static string CustomspassUI_Video = "CustomspassUI_Video";
+	public static string SalePopViewModule = "SalePopViewModule";
+}
