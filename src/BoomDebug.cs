@@ -10,7 +10,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
-using PelbeZo;
 using LitJson;
 
 /// <summary>

@@ -293,7 +293,7 @@ public class CameraController : MonoBehaviour {
     private void OnUpdateUI()
     {
 
-        if (GameLauncher.instance.gameUISystem == GameUISystem2048.EGameStart)
+        if (GameLauncher.instance.gameUISystem == UISystemType.Default)
         {
             float m_x = GameStartViewModule.m_MainScrollView.localPosition.x;
             transform.position = new Vector3(m_x * uiValue * -1 - 8, transform.position.y, transform.position.z);

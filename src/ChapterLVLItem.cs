@@ -73,13 +73,13 @@ public class ChapterLVLItem : MonoBehaviour, IEventObject {
     public void OnTriggerEvent(object mValue) {
         ZS_EVENTDATA zs_event = mValue as ZS_EVENTDATA;
         switch(zs_event.m_eventId) {
-            case EventNameList.On_SaveLevelData:
+            case (int)EventNameList.On_SaveLevelData:
                 this.On_SaveLevelData(zs_event.m_eventObject);
                 break;
-            case EventNameList.Refresh_RoleSelectedID:
+            case (int)EventNameList.Refresh_RoleSelectedID:
                 this.Refresh_RoleSelectedID(zs_event.m_eventObject);
                 break;
-            case EventNameList.On_ChangeChapter:
+            case (int)EventNameList.On_ChangeChapter:
                 this.On_ChangeChapter(zs_event.m_eventObject);
                 break;
         }

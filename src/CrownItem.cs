@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using LocalModels.Bean;
 
 public class CrownItem : MonoBehaviour {
     public UISprite picCrownIcon;

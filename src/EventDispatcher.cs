@@ -170,7 +170,7 @@ public class EventDispatcher
     /// </summary>
     /// <param name="eventName">事件名</param>
     /// <param name="data">回调参数</param>
-    public void InvokeTrigger(EventNameList eventName, object data)
+    public void InvokeTrigger(EventNameList eventName, object data = null)
     {
         if (EnableEventTrigger)
         {

@@ -4,8 +4,6 @@ using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
 using KEngine;
-using Com.Game.Data;
-using Com.Game.Module;
 using Com.Game.Utils;
 using LocalModels;
 using LocalModels.Bean;

@@ -15,7 +15,7 @@ public class GoldMuti : MonoBehaviour,IEventObject {
         var entityData = mValue as ZS_EVENTDATA;
         switch (entityData.m_eventId)
         {
-            case EventNameList.On_Refresh_SpeedSlow:
+            case (int)EventNameList.On_Refresh_SpeedSlow:
                 On_Refresh_SpeedSlow(entityData.m_eventObject);
                 break;
         }

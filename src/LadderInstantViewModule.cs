@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LocalModels;
 using LocalModels.Bean;
-using Ixlarel.Asset;
 using UnityEngine;
 
 public class LadderInstantViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE

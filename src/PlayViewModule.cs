@@ -324,7 +324,7 @@ public class PlayViewModule : ZS_VIEW_INTERFACE, ITutorialView,ZS_EVENT_EXECUTE
 
         Group_AnchorLeft.SetActive(ModuleManager.GetGameController.m_mathchType == MatchType.Infinite);
         Group_AnchorLevel.SetActive(ModuleManager.GetGameController.m_mathchType == MatchType.Level);
-        if (GameLauncher.instance.gameUISystem == GameUISystem.hengPing)
+        if (GameLauncher.instance.gameUISystem == UISystemType.NormalGame)
         {
             Group_AnchorTop.SetActive(ModuleManager.GetGameController.m_mathchType == MatchType.Infinite);
             Group_AnchorTopLevel.SetActive(ModuleManager.GetGameController.m_mathchType == MatchType.Level);

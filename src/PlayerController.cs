@@ -741,7 +741,7 @@ public class PlayerController : MonoBehaviour
                 if (m_currentCannonBase != null && m_currentCannonBase.m_barrel != null)
                 {
                     Transform trans = m_currentCannonBase.m_barrel.transform;
-                    if (GameLauncher.instance.gameUISystem == GameLauncher.GameUISystem.Bomb)
+                    if (GameLauncher.instance.gameUISystem == UISystemType.SkinChange)
                     {
                         this.transform.position = trans.TransformPoint(new Vector3(0, 0.7f, 0));
                     }
@@ -885,7 +885,7 @@ public class PlayerController : MonoBehaviour
 
 
                 //特效  
-                if (GameLauncher.instance.gameUISystem == GameLauncher.GameUISystem.Bomb)
+                if (GameLauncher.instance.gameUISystem == UISystemType.SkinChange)
                 {
                     ActiveeMissionEffect(true);
                 }

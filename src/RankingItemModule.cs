@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Game;
 using KEngine;
 
 public class RankingItemModule

@@ -441,7 +441,7 @@ public class RankingViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
     {
         List<RankingPlayer> mList = mValue as List<RankingPlayer>;
         ShowRanking(mList, true);
-        rankingType = RankingType.Golble;
+        rankingType = RankingType.Globle;
         btn_ShowAll.gameObject.SetActive(false);
         //我的排行已生成，需要删除重新生成
         if (myRanking != null)
@@ -462,7 +462,7 @@ public class RankingViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
     void OnClick_GolbleRanking()
     {
         ShowRanking(GetRankingDataModule().GetRankingInfo(), false);
-        rankingType = RankingType.Golble;
+        rankingType = RankingType.Globle;
         btn_ShowAll.gameObject.SetActive(false);
         pic_FB.spriteName = "button_fang2";
         pic_Globle.spriteName = "button_fang";

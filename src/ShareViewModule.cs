@@ -1,4 +1,3 @@
-using ConfigPorject;
 using LocalModels.Bean;
 using System;
 using System.Collections;

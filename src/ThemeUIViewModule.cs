@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using ThemeDataModule;
+using static ThemeDataModule;
 using LocalModels;
 using LocalModels.Bean;
 
@@ -257,7 +257,7 @@ public class ThemeUIViewModule : ZS_VIEW_INTERFACE,ILanguage,ZS_EVENT_EXECUTE
 			//记录播放数据相关
 			UmengUtils.m_builder.SendMessageByID(GAEventType.theme_try_video_complete);
 			UmengUtils.m_builder.SendMessageByID(GAEventType.Theme_try_complete);
-			ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA(EventNameList.e_ChangeTheme,centerThemeDataInfo.type));
+			ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA((int)EventNameList.e_ChangeTheme,centerThemeDataInfo.type));
 			EventDispatcher.Instance.InvokeTrigger(EventNameList.On_SelectMainSubView, GameStartViewModule.ViewState.view_Main);
 		}
 	}
@@ -277,7 +277,7 @@ public class ThemeUIViewModule : ZS_VIEW_INTERFACE,ILanguage,ZS_EVENT_EXECUTE
 	}
 	private void onClickUseCurTheme(object obj)
 	{
-		ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA(EventNameList.e_ChangeTheme,centerThemeDataInfo.type));
+		ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA((int)EventNameList.e_ChangeTheme,centerThemeDataInfo.type));
 		EventDispatcher.Instance.InvokeTrigger(EventNameList.On_SelectMainSubView, GameStartViewModule.ViewState.view_Main);
 	}
 

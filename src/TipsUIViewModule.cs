@@ -59,7 +59,7 @@ public class TipsUIViewModule : ZS_VIEW_INTERFACE,ILanguage,ZS_EVENT_EXECUTE
 	}
 	//注册事件
 	public void RegisterEvents(ZS_EVENT_MANAGER eventSystem){
-		eventSystem.EventRegister(EventNameList.e_LanguageTypeChange, this);
+		eventSystem.EventRegister((int)EventNameList.e_LanguageTypeChange, this);
 	}
 	//执行事件
 	public void OperateEvent(ZS_EVENTDATA eventObject)
@@ -69,7 +69,7 @@ public class TipsUIViewModule : ZS_VIEW_INTERFACE,ILanguage,ZS_EVENT_EXECUTE
 		}
 		switch (eventObject.m_eventId)
 		{
-		case EventNameList.e_LanguageTypeChange:
+		case (int)EventNameList.e_LanguageTypeChange:
 			LanguageType currType = (LanguageType)eventObject.m_eventObject;
 			OnLanguageChange(currType);
 			break;

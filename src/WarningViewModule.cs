@@ -2,10 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Jalvevio.Framework;
-using NetData;
 using LocalModels.Bean;
-using DG.Tweening;
 using KEngine;
 
 public class WarningViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE

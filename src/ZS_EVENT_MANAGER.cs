@@ -52,4 +52,17 @@ public class ZS_EVENT_MANAGER : RegisterAble<int, List<ZS_EVENT_EXECUTE>>
             temp.Remove(_eventExecute);
         }
     }
+
+    /// <summary>
+    /// PlayerController 的事件Id
+    /// </summary>
+    public static class EVENT
+    {
+        public const int SWITCHPLAYERTYPE = (int)Game.Info.EventName.EventName_PlayerType;
+        public const int ARRIVEGOCANNON = (int)Game.Info.EventName.EventName_ZSBoomAbstract;
+        public const int CAMERASIZEEXPEND = (int)Game.Info.EventName.EventName_CameraSizeType;
+        public const int GAME_JOYSTICKENABLE = (int)Game.Info.EventName.EventName_Action;
+        public const int SETCAMERATYPE = (int)Game.Info.EventName.EventName_CameraType;
+        public const int REFRESHLAST = (int)Game.Info.EventName.EventName_ArriveCannon;
+    }
 }

@@ -161,7 +161,6 @@ public class ZS_ViewSystemController : RegisterAble<string, ZS_VIEW_INTERFACE>
         m_panelRoots[viewName].SetActive(true);
 
         // Depths are raised only under NGUI; the z ordering below runs either way.
-        if (GameLauncher.instance.gameUISystem == GameLauncher.GameUISystem.NGUI)
         {
             AdjustViewDepth(view);
         }

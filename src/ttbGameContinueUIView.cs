@@ -56,7 +56,7 @@ public class ttbGameContinueUIView : MonoBehaviour
         mGameLogicController.RespawnDestroyController();
         ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView("GameContinueUIViewModule");
         ZS_Entity<ZS_ViewSystemController>.GetEntity().OpenView("GameplayUIViewModule");
-        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA(EventNameList.e_ChangeCameraSize, CameraSizeType.START));
+        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA((int)EventNameList.e_ChangeCameraSize, CameraSizeType.START));
         mGameLogicController.DoRespawn();
         ZS_AudioController.Instantiate().PlayBackgroundMusic();
     }

@@ -1,4 +1,3 @@
-using GameLoomSDK;
 using System.Collections;
 using KEngine;
 using UnityEngine;

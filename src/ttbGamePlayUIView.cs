@@ -25,7 +25,7 @@ public class ttbGamePlayUIView : MonoBehaviour
     {
         switch (eventObject.m_eventId)
         {
-            case EventNameList.e_UpdateStarCount:
+            case (int)EventNameList.e_UpdateStarCount:
                 int _starCount = (int)eventObject.m_eventObject;
                 SetStarCount(_starCount);
                 break;

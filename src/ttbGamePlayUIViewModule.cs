@@ -17,7 +17,7 @@ public class ttbGamePlayUIViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EX
 
     public void RegisterEvents(ZS_EVENT_MANAGER eventObj)
     {
-        eventObj.EventRegister(EventNameList.e_UpdateStarCount, this);
+        eventObj.EventRegister((int)EventNameList.e_UpdateStarCount, this);
     }
 
     public void ViewClose()

@@ -15,9 +15,9 @@ public class ttbGameResultUIView : MonoBehaviour
     {
         ModuleManager.GetGameController.RespawnDestroyController();
         ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView("GameResultUIViewModule");
-        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA(EventNameList.OnRefreshWorldProp, null));
+        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA((int)EventNameList.OnRefreshWorldProp, null));
         ModuleManager.GetGameController.m_mathchType = MatchType.Level;
-        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA(EventNameList.e_ChangeGameState, GameType.LOAD));
+        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA((int)EventNameList.e_ChangeGameState, GameType.LOAD));
         ModuleManager.GetLevelDataModule().StartNextLvl(true);
     }
 

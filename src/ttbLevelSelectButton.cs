@@ -82,15 +82,15 @@ public class ttbLevelSelectButton : MonoBehaviour, IEventObject
         ZS_EVENTDATA _eventData = mValue as ZS_EVENTDATA;
         switch (_eventData.m_eventId)
         {
-            case EventNameList.On_SaveLevelData:
+            case (int)EventNameList.On_SaveLevelData:
                 On_SaveLevelData(_eventData.m_eventObject);
                 break;
 
-            case EventNameList.Refresh_RoleSelectedID:
+            case (int)EventNameList.Refresh_RoleSelectedID:
                 Refresh_RoleSelectedID(_eventData.m_eventObject);
                 break;
 
-            case EventNameList.On_ChangeChapter:
+            case (int)EventNameList.On_ChangeChapter:
                 On_ChangeChapter(_eventData.m_eventObject);
                 break;
 

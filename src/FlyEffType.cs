@@ -1,0 +1,8 @@
+/// <summary>
+/// 飞行特效类型
+/// </summary>
+public enum FlyEffType
+{
+    Star,
+    Diamon,
+}

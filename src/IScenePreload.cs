@@ -1,0 +1,4 @@
+public interface IScenePreload
+{
+    void Load();
+}

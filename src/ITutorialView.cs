@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface ITutorialView
+{
+    /// <summary>
+    /// 界面根节点
+    /// </summary>
+    GameObject ViewRootObj { get; }
+}

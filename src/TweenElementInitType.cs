@@ -1,0 +1,5 @@
+public enum TweenElementInitType
+{
+    Stop,
+    PlayForward,
+}

@@ -1,0 +1,35 @@
+/// <summary>
+/// 协程类型, 每种类型一个协程挂载对象 (ZS_CorController)
+/// </summary>
+public enum ZS_CoroutineType
+{
+    Tutorial,
+    OnShowCustom,
+    GAMESTARTVIEWMODULE,
+    Box,
+    Box_Flying,
+    LevelBox,
+    LevelBoxUpdate,
+    Chapter_Change,
+    Change_Theme,
+    LevelPath,
+    EFFECTWAIT,
+    OpenBox_Opening,
+    OpenBox_ShowItem,
+    DisableTrail,
+    Prompt,
+    View_VideoBack,
+    RESET_BUTTON,
+    ShowPropUI,
+    AUDIO,
+    RESPAWN_TIME,
+    RESPAWN,
+    ROLELOCKVIEWMODULE,
+    ResourcesLoad,
+    SHAREVIEWMODULE,
+    Turntable_ChangeLight,
+    ShowChangeProcee,
+    ChangeAlphaProcess,
+    ChangeFillProcess,
+    OnLoadingView,
+}

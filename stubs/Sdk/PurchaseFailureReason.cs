@@ -1,0 +1,10 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the reasons a purchase fails.
+namespace UnityEngine.Purchasing
+{
+    public enum PurchaseFailureReason
+    {
+        UserCancelled,
+        PaymentDeclined,
+        DuplicateTransaction
+    }
+}

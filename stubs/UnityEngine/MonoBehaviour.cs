@@ -1,0 +1,38 @@
+// Stand-in for the Unity engine: MonoBehaviour, the base of scripts. Its messages (Awake, Start,
+// Update...) are found by reflection and sent by EngineLoop; coroutines and Invoke are run there too.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool m_Awoken, m_OnEnableCalled, m_Started;
+
+
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) throw new NullReferenceException("routine is null");
+            return EngineLoop.StartCoroutine(this, routine, null);
+        }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var routine = EngineLoop.CallMethod(this, methodName, value, value != null) as IEnumerator;
+            if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+            return EngineLoop.StartCoroutine(this, routine, methodName);
+        }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) EngineLoop.StopCoroutines(this, c => c == routine); }
+        public void StopCoroutine(IEnumerator routine) { if (routine != null) EngineLoop.StopCoroutines(this, c => c.m_Routine == routine); }
+        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.m_MethodName == methodName); }
+        public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
+
+        public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
+        public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
+        public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
+        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
+    }
+}
