@@ -14,7 +14,7 @@ public class BuffSprint : BuffBase
         propProbability = 0.001f;
         max_BuffTime = 3 + mAdditionalTime;
         base.Initialization(mAdditionalTime);
-        buffTime = ModuleManager.GetGameController.m_mathchType == MathchType.Single ? max_BuffTime : max_BuffTime / 2;
+        buffTime = ModuleManager.GetGameController.m_mathchType == MatchType.SINGLE ? max_BuffTime : max_BuffTime / 2;
         buffIcon = "jineng_congchi";
         buffIcon_bg = "jineng_congchi_2";
         UmengUtils.m_builder.SendMessageByID(GAEventType.Item_Use, "5");

@@ -253,7 +253,7 @@ public class CustomspassViewModule : ZS_VIEW_INTERFACE, ITutorialView, ZS_EVENT_
 		EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.OnRefreshStar, On_refreshGold);
 	}
 
-	public void SetItemName(string name, bool normal)
+	public void SetItemName(string name, bool normal = false)
 	{
 		Label_ItemName.text = (normal ? ItemNameNormal : name);
 	}

@@ -114,7 +114,7 @@ public static class ExtendTools
         }
     }
 
-    public static void TweenScalePlay(this Transform mTarget, bool mDirection, EventDelegate mCallBack = null, bool mReset = true)
+    public static void TweenScalePlay(this Transform mTarget, bool mDirection = true, EventDelegate mCallBack = null, bool mReset = true)
     {
         if (mTarget != null)
         {
@@ -192,7 +192,7 @@ public static class ExtendTools
         }
     }
 
-    public static void TweenColorPlay(this Transform mTarget, bool mDirection, EventDelegate mCallBack = null, bool mReset = true)
+    public static void TweenColorPlay(this Transform mTarget, bool mDirection = true, EventDelegate mCallBack = null, bool mReset = true)
     {
         if (mTarget != null)
         {

@@ -1728,7 +1728,7 @@ public class GameStartViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUT
             boxColumnDetail.timeNumLeft_self.text = boxDIs[curBoxColumeIndex].leftTime.ToString();
             OnBoxRefreshTime(boxDIs[curBoxColumeIndex].leftTime);
         }
-        else if (boxDIs[curBoxColumeIndex].unlockState == BoxDataInfo.BoxStateType.Locked)
+        else if (boxDIs[curBoxColumeIndex].unlockState == BoxDataInfo.BoxStateType.Lock)
         {
             int index = GetGameDataModule().BoxDM.GetUnlockingBoxColumnIndex();
             if (index == -1)

@@ -22,6 +22,7 @@ public class GameState :ZS_STATE_MACHINE ,ZS_EVENT_EXECUTE
 
         EventRegister();
 
+        ZS_Entity<ZS_ViewSystemController>.GetEntity().OpenView(ViewNames.WarningViewModule);
         if (GameLauncher.instance.gameUISystem == UISystemType.SkinChange)
         {
             ZS_Entity<ZS_ViewSystemController>.GetEntity().OpenView("HomeUIViewModule");

@@ -127,7 +127,7 @@ public class ObstacleGold : ObstacleBase {
 
 
 
-        if (BuffController.instance!=null && !NotChange && ModuleManager.GetGameController.m_mathchType == MathchType.normal)
+        if (BuffController.instance!=null && !NotChange && ModuleManager.GetGameController.m_mathchType == MatchType.Infinite)
         {
             propType = BuffController.instance.DoRandomProp();
         }

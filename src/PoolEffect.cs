@@ -17,13 +17,13 @@ public class PoolEffect : GameObjectPool<Transform>
         }
     }
 
-    public Transform DoSpawn(string spawnName, Transform mParent)
+    public Transform DoSpawn(string spawnName, Transform mParent = null)
     {
         Transform trans = Spwan(spawnName, mParent, Vector3.zero, Quaternion.identity, "GamePrefab/GameEffect/");
         return trans;
     }
 
-    public Transform DoSpawnNew(string spawnName, Transform mParent,float mAutoDestroyTime = 0)
+    public Transform DoSpawnNew(string spawnName, Transform mParent = null,float mAutoDestroyTime = 0)
     {
         Transform trans = Spwan(spawnName, mParent, Vector3.zero, Quaternion.identity, "GamePrefab/GameEffect/");
         //自动销毁时间

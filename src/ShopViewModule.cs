@@ -231,7 +231,7 @@ public class ShopViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
 
 
 
-            Shop_Gift_Item item = GetObjT<Shop_Gift_Item>(giftItemList, i, giftView.shopItem, giftView.grid.transform);
+            Shop_Gift_Item item = GetObjT<Shop_Gift_Item>(giftItemList, i, (Shop_Gift_Item)giftView.shopItem, giftView.grid.transform);
             SetTweenDelay(item.GetComponents<UITweener>(), delay_origin_list, delay_param * ((count - i - 1)));
 
             Shop_Config config = giftData[i];
@@ -354,7 +354,7 @@ public class ShopViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
 
 
 
-            Shop_Diamon_Item item = GetObjT<Shop_Diamon_Item>(diamonItemList, i, diamonView.shopItem, diamonView.grid.transform);
+            Shop_Diamon_Item item = GetObjT<Shop_Diamon_Item>(diamonItemList, i, (Shop_Diamon_Item)diamonView.shopItem, diamonView.grid.transform);
             SetTweenDelay(item.GetComponents<UITweener>(), delay_origin_list, delay_param * (i));
 
             Shop_Config config = diamonData[i];
@@ -402,7 +402,7 @@ public class ShopViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         for (int i = 0; i < surpriseCount; i++)
         {
 
-            Shop_Gift_Item item = GetObjT<Shop_Gift_Item>(surpriseItemList, i, surpriseView.shopItem, surpriseView.grid.transform);
+            Shop_Gift_Item item = GetObjT<Shop_Gift_Item>(surpriseItemList, i, (Shop_Gift_Item)surpriseView.shopItem, surpriseView.grid.transform);
             SetTweenDelay(item.GetComponents<UITweener>(), delay_origin_list, delay_param * (i));
 
             Shop_Config config = surpriseData[i];
@@ -458,7 +458,7 @@ public class ShopViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
             SetObjState<Shop_Gift_Item>(removeItemList, rcount);
             for (int i = 0; i < rcount; i++)
             {
-                Shop_Gift_Item item = GetObjT<Shop_Gift_Item>(removeItemList, i, removeADView.shopItem, removeADView.grid.transform);
+                Shop_Gift_Item item = GetObjT<Shop_Gift_Item>(removeItemList, i, (Shop_Gift_Item)removeADView.shopItem, removeADView.grid.transform);
                 Shop_Config config = removeData[i];
 
                 item.group_bargain.SetActive(config.isSuper == 1);

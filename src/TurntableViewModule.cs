@@ -154,7 +154,7 @@ public class TurntableViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUT
             lbls_Num[i] = m_gameobjectDic[string.Format("lbl_Num_{0}", i + 1)].GetComponent<UILabel>();
             lbls_Num[i].text = _tableInfo.num.ToString();
             smallIcons[i] = m_gameobjectDic[string.Format("Sprite_small_{0}", i + 1)].GetComponent<UISprite>();
-            smallIcons[i].spriteName = ((AwardType)_tableInfo.type).currencyIcon();
+            smallIcons[i].spriteName = ViewTools.currencyIcon((AwardType)_tableInfo.type);
 
             ball_arr[i] = m_gameobjectDic["Ball_" + (i + 1)].GetComponent<UISprite>();
         }

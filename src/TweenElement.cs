@@ -11,6 +11,7 @@ using System.Collections.Generic;
 public class TweenElement
 {
     private List<UITweener> listTween = new List<UITweener>();
+	public TweenElement(){}
 	/// <summary>
 	/// This overload is chosen by its bool argument, and it resets the matching tweens to their
 	/// start without playing them.

@@ -578,7 +578,7 @@ public class ViewTools {
 	#endregion
 
 	#region 表演动画
-	public static TweenElement PlayTweenElement(TweenElement mFrom, Transform mMain, TweentriggerType mType, int mGroup=0)
+	public static TweenElement PlayTweenElement(TweenElement mFrom, Transform mMain, TweentriggerType mType = TweentriggerType.NON, int mGroup=0)
 	{
 		// Setting mFrom to null only clears the local copy; callers must store the returned
 		// element in place of the old one.
@@ -641,7 +641,7 @@ public class ViewTools {
 	#endregion
 
 	//添加按钮点击
-	public static void SetBtnFun(GameObject go,Action<object> ac,object obj)
+	public static void SetBtnFun(GameObject go,Action<object> ac,object obj = null)
 	{
 		// Assigning onClick replaces any handler set earlier on this object; obj is captured at
 		// call time and passed on each click.

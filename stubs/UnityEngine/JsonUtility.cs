@@ -35,5 +35,8 @@ namespace UnityEngine
         }
 
         public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), s_Options); }
+
+        // Added by the gameplay helper for MapJsonController (reads the map JSON back).
+        public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Options); }
     }
 }

@@ -201,7 +201,7 @@ namespace UnityEngine
             }
             if (raw.StartsWith("@"))
             {
-                return Reference(raw.Substring(1), type, at, line);
+                return Reference(Unquote(raw.Substring(1)), type, at, line);
             }
             string s = Unquote(raw);
             if (type == typeof(string))

@@ -1,0 +1,11 @@
+/// <summary>
+/// 游戏模式
+/// </summary>
+public enum MatchType
+{
+    Level,
+    Infinite,
+    SINGLE,
+    Ari,
+    Render,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 旋转方向
+/// </summary>
+public enum RotateDirection
+{
+    Left,
+    Right,
+}

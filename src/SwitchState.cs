@@ -1,0 +1,8 @@
+/// <summary>
+/// 开关状态
+/// </summary>
+public enum SwitchState
+{
+    ON,
+    OFF,
+}

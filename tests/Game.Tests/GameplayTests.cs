@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class GameplayTests
+{
+    // A prop picked up (ObstacleGold) registers its buff on the player's BuffController: the double
+    // score lasts its 10 s, a second pick-up restarts the time instead of adding a second buff, and
+    // when the time is up the buff cancels itself and the score goes back to normal.
+    [Fact]
+    public void ABuffRunsItsTimeAndAPickUpDuringItRestartsTheTime()
+    {
+        ZS_DataSystemController data = ZS_Entity<ZS_DataSystemController>.GetEntity();
+        if (data.GetDataModule<GameDataModule>(DataNames.GAME) == null)
+            data.AddDataSystem(new GameDataModule());
+        GameDataModule game = ModuleManager.GetGameDataModule();
+        var shown = new List<int>();
+        EventDispatcher.EventHandler handler = list => shown.Add(((List<BuffBase>)list).Count);
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.e_BuffRegisterUI, handler);
+        var player = new GameObject("Player");
+        BuffController buffs = BuffController.Building(player);
+        try
+        {
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffRegister, BuffType.doubleScore);
+            Assert.True(game.IsDoubleScore);
+            EngineLoop.Frames(300);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffRegister, BuffType.doubleScore);
+            EngineLoop.Frames(480);
+            Assert.True(buffs.HaveBuff(BuffType.doubleScore));
+            Assert.True(game.IsDoubleScore);
+            EngineLoop.Frames(150);
+            Assert.False(buffs.HaveBuff(BuffType.doubleScore));
+            Assert.False(game.IsDoubleScore);
+            Assert.Equal(new List<int> { 1 }, shown);
+        }
+        finally
+        {
+            EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_BuffRegisterUI, handler);
+            buffs.DestroyLocal();
+            Object.DestroyImmediate(player);
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The game started once for the whole run (its statics allow one start a process): a fresh save, scene 0
+// loaded through the stand-in as the host does, then five seconds of frames. Tests of jobs that need the
+// started game join the "Game" collection.
+public class StartedGame
+{
+    public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+    public readonly List<string> Log = new List<string>();
+
+    public StartedGame()
+    {
+        Debug.onLog += (type, text) => Log.Add(type + ": " + text);
+        Directory.CreateDirectory(DataPath);
+        Application.persistentDataPath = DataPath;
+        SceneManager.LoadScene(0);
+        EngineLoop.Frames(300);
+    }
+
+    public string Label(GameObject view, string name)
+    {
+        return view.GetComponentsInChildren<UILabel>(true).First(l => l.name == name).text;
+    }
+}
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<StartedGame> { }
+
+[Collection("Game")]
+public class StartTests
+{
+    readonly StartedGame game;
+
+    public StartTests(StartedGame game)
+    {
+        this.game = game;
+    }
+
+    [Fact]
+    public void FirstStartLoadsTheHomeAndASecondStartIsNoFirstRun()
+    {
+        // LocalCountry.Awake asks Android's Java VM for the country, which fails off Android.
+        Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") && !l.Contains("LocalCountry"));
+        Assert.Equal("100%", game.Label(GameLauncher.instance.gameObject, "lblProgress"));
+        GameObject home = GameLauncher.instance.mainUI;
+        Assert.Equal("500", game.Label(home, "starNum"));
+        Assert.Equal("Green Hills", game.Label(home, "Chapter_Desc"));
+
+        Application.persistentDataPath = game.DataPath;
+        Assert.True(LocalDatabase.IsFirstTimeRunGame);
+        Assert.Equal(500, LocalDatabase.StarCount);
+    }
+}
