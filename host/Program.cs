@@ -82,9 +82,11 @@ static class Program
 
     static void Click(string path)
     {
-        string[] parts = path.Split('/');
+        // (roles helper, issue 18) `click NAME#N`: the Nth of several active objects with that name (list items).
+        int n = path.Contains('#') ? int.Parse(path.Substring(path.IndexOf('#') + 1)) : 1;
+        string[] parts = path.Split('#')[0].Split('/');
         var found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => Matches(t, parts)).ToList();
-        var target = found.FirstOrDefault(t => t.GetComponent<Collider>() != null) ?? found.FirstOrDefault();
+        var target = found.Where(t => t.GetComponent<Collider>() != null).Skip(n - 1).FirstOrDefault() ?? (n == 1 ? found.FirstOrDefault() : null);
         if (target == null) { Console.WriteLine("no active object named " + path); return; }
         UICamera.DispatchClick(target.gameObject);
         Step(1);

@@ -1,20 +1,20 @@
 /// <summary>
-/// 语言 (以 int 保存在 CurrentLanguage, 顺序同 Language_ComparisonTable 的列)
+/// 语言 (以 int 保存在 CurrentLanguage, 顺序同设置界面的语言按钮)
 /// </summary>
 public enum LanguageType
 {
     ENGLISH = 0,
-    CHINESE,
     ITALIAN,
     SPANISH,
-    Turkish,
     ARABIC,
-    Hindi,
     PORTUGUESE,
-    TRADITIONALCHINESE,
     GERMAN,
-    FRENCH,
-    KOREAN,
-    JAPANESE,
     RUSSIAN,
+    JAPANESE,
+    KOREAN,
+    FRENCH,
+    CHINESE,
+    TRADITIONALCHINESE,
+    Turkish,
+    Hindi,
 }

@@ -12,7 +12,7 @@
 // the same file: `@.` is the root of the line's own hierarchy; `@A/B` starts at the root named A when
 // there is one, else at the children of the line's own root; `@A/B:Component` takes that component;
 // `@A/B:Component.Method` makes an NGUI EventDelegate. A reference is given as GameObject, Transform or
-// the component of the field's type.
+// the component of the field's type. `{field=value ...}` is a plain serializable class value (e.g. a list element).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -92,7 +92,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    node.go.transform.SetParent(node.parent.go.transform);
+                    node.go.transform.SetParent(node.parent.go.transform, false);
                     node.parent.children.Add(node);
                 }
                 path.Add(node);
@@ -198,6 +198,18 @@ namespace UnityEngine
                 Array array = Array.CreateInstance(element, list.Count);
                 list.CopyTo(array, 0);
                 return array;
+            }
+            // (added for the level list, issue 22) a plain serializable class, e.g. a list element: {field=value ...}
+            if (raw.StartsWith("{"))
+            {
+                object obj = Activator.CreateInstance(type);
+                foreach (string word in Tokens(raw.Substring(1, raw.Length - 2)))
+                {
+                    int eq = word.IndexOf('=');
+                    FieldInfo f = type.GetField(word.Substring(0, eq), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    f.SetValue(obj, Value(word.Substring(eq + 1), f.FieldType, at, line));
+                }
+                return obj;
             }
             if (raw.StartsWith("@"))
             {
@@ -331,8 +343,8 @@ namespace UnityEngine
                     start = i + 1;
                 }
                 else if (s[i] == '"') quoted = !quoted;
-                else if (s[i] == '[' && !quoted) depth++;
-                else if (s[i] == ']' && !quoted) depth--;
+                else if ((s[i] == '[' || s[i] == '{') && !quoted) depth++;
+                else if ((s[i] == ']' || s[i] == '}') && !quoted) depth--;
             }
             return parts;
         }
