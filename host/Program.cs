@@ -82,7 +82,7 @@ static class Program
 
     static void Click(string path)
     {
-        // (roles helper, issue 18) `click NAME#N`: the Nth of several active objects with that name (list items).
+        // `click NAME#N`: the Nth of several active objects with that name (list items).
         int n = path.Contains('#') ? int.Parse(path.Substring(path.IndexOf('#') + 1)) : 1;
         string[] parts = path.Split('#')[0].Split('/');
         var found = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => Matches(t, parts)).ToList();

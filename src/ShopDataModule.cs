@@ -133,6 +133,10 @@ public class ShopDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
                 {
                     BuySuccess(config);
                 }
+                else
+                {
+                    ViewTools.ShowPromptText(LanguageManager.GetInfoByID(1040));
+                }
             });
         }
     }

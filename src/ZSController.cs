@@ -927,7 +927,7 @@ public class ZSController : MonoBehaviour, ZS_EVENT_EXECUTE
 
 				this.GetExcelDataModule.ResolveRole((int)eventObject.m_eventObject);
 
-				this.selectScript.UpdateUnLock((int)eventObject.m_eventObject);
+				this.selectScript?.UpdateUnLock((int)eventObject.m_eventObject);
 
 				break;
 			case (int)EventName.EventName_makeSingleRoleUnlock:
@@ -943,7 +943,7 @@ public class ZSController : MonoBehaviour, ZS_EVENT_EXECUTE
 
 				break;
 			case (int)EventName.EventName_OpenChestRefreshRoleState: //刷新解锁角色
-				this.selectScript.OpenGiftRefreshRoleState();
+				this.selectScript?.OpenGiftRefreshRoleState();
 
 				break;
 			case (int)EventName.EventName_ArriveCannon:

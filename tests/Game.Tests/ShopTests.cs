@@ -1,0 +1,162 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The shop (J24) and the homepage sale (J22) through the game's own views, in the started game.
+[Collection("Game")]
+public class ShopTests
+{
+    readonly StartedGame game;
+
+    public ShopTests(StartedGame game)
+    {
+        this.game = game;
+    }
+
+    static GameDataModule GameDM
+    {
+        get { return ModuleManager.GetGameDataModule(); }
+    }
+
+    static ZS_ViewSystemController Views
+    {
+        get { return ZS_Entity<ZS_ViewSystemController>.GetEntity(); }
+    }
+
+    static GameObject Child(GameObject view, string name)
+    {
+        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
+            if (t.name == name) return t.gameObject;
+        return null;
+    }
+
+    // The shared game may sit in level 1 (a first run's home drops into it): the test shows the home panel
+    // as the home's ViewOpen leaves it, and hides it again afterwards.
+    static bool homeWasShown;
+    static int homeState;
+
+    static void ShowHome()
+    {
+        homeWasShown = GameLauncher.instance.mainUI.activeSelf;
+        homeState = GameDM.MainUIState;
+        GameLauncher.instance.mainUI.SetActive(true);
+        GameDM.MainUIState = 1;
+    }
+
+    static void RestoreHome()
+    {
+        GameLauncher.instance.mainUI.SetActive(homeWasShown);
+        GameDM.MainUIState = homeState;
+    }
+
+    // The Store tab opened (unlocked for the test); the item of `container` whose name or price reads `text`.
+    static ShopItem OpenShopItem(string container, string text)
+    {
+        ShowHome();
+        GameObject mainUI = GameLauncher.instance.mainUI;
+        Child(mainUI, "_store").GetComponent<MainBtnItem>().SetUnlockState(true);
+        UICamera.DispatchClick(Child(mainUI, "btn_Store"));
+        EngineLoop.Frames(2);
+        return Child(GameLauncher.instance.shopUI, container).GetComponentsInChildren<ShopItem>()
+            .First(i => (i.nameLabel != null && i.nameLabel.text == text) || i.numPriceLabel.text == text);
+    }
+
+    static void CloseShop()
+    {
+        GameObject mainUI = GameLauncher.instance.mainUI;
+        UICamera.DispatchClick(Child(mainUI, "btn_Main"));
+        Views.CloseView(ViewNames.ShopUI);
+        Child(mainUI, "_store").GetComponent<MainBtnItem>().SetUnlockState(false);
+        EngineLoop.Frames(2);
+        RestoreHome();
+    }
+
+    static void SetDiamonds(int count)
+    {
+        GameDM.ChangeDiamond(count - GameDM.GetDiamond());
+    }
+
+    [Fact]
+    public void DiamondItemGrantsItsRewardAndTakesItsCostAndTooFewIsRefused()
+    {
+        int diamonds = GameDM.GetDiamond(), stars = LocalDatabase.StarCount;
+        SetDiamonds(150);
+        ShopItem pack = OpenShopItem("Container_Gift", "Starter Pack");
+        string price = pack.numPriceLabel.text;
+
+        UICamera.DispatchClick(pack.btn.gameObject);
+        int afterBuy = GameDM.GetDiamond(), starsAfterBuy = LocalDatabase.StarCount;
+        UICamera.DispatchClick(pack.btn.gameObject);
+        int afterRefusal = GameDM.GetDiamond(), starsAfterRefusal = LocalDatabase.StarCount;
+        string prompt = game.Label(GameObject.Find("UIPromptUIView(Clone)"), "Label");
+
+        Views.CloseView(ViewNames.PromptUI);
+        CloseShop();
+        SetDiamonds(diamonds);
+        LocalDatabase.StarCount = stars;
+        Assert.Equal("100", price);
+        Assert.Equal(150 - 100 + 20, afterBuy);
+        Assert.Equal(stars + 1000, starsAfterBuy);
+        Assert.Equal(70, afterRefusal);
+        Assert.Equal(starsAfterBuy, starsAfterRefusal);
+        Assert.Equal("Not enough diamonds", prompt);
+    }
+
+    [Fact]
+    public void RealMoneyItemIsRefusedByTheStoreAndAPaidOneGrantsItsReward()
+    {
+        int diamonds = GameDM.GetDiamond();
+        ShopItem pack = OpenShopItem("Container_Diamond", "$0.99");
+
+        UICamera.DispatchClick(pack.btn.gameObject);
+        int afterRefusal = GameDM.GetDiamond();
+        Billing.TestPays = true;
+        UICamera.DispatchClick(pack.btn.gameObject);
+        Billing.TestPays = false;
+        int afterPaid = GameDM.GetDiamond();
+
+        CloseShop();
+        SetDiamonds(diamonds);
+        Assert.Equal(diamonds, afterRefusal);
+        Assert.Contains(game.Log, l => l.Contains("Purchase failed, ID: com.example.cannon.p099"));
+        Assert.Equal(diamonds + 60, afterPaid);
+    }
+
+    [Fact]
+    public void SalePopsUpOnTheHomeAfterEightBoardsAndItsBuyIsRefused()
+    {
+        HomepageGiftDataModule sale = ZS_Entity<ZS_DataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift);
+        int boards = GameDM.tempBoardCount, diamonds = GameDM.GetDiamond();
+        // The offer's settings come from outside the game (InitHomepageInfo has no caller in src): the test hands them in.
+        HomepageGiftInfo info = new HomepageGiftInfo { isOpen = true, limitTime = 3600, nextShowTime = 3600 };
+        sale.InitHomepageInfo(info);
+        ShowHome();
+
+        // What the home's ViewOpen asks each time it is shown.
+        GameDM.tempBoardCount = 7;
+        sale.CheckHomepageGameTimes();
+        EngineLoop.Frames(2);
+        bool openAtSeven = Views.IsOpened(ViewNames.SaleViewModule);
+        GameDM.tempBoardCount = 8;
+        sale.CheckHomepageGameTimes();
+        EngineLoop.Frames(2);
+        bool openAtEight = Views.IsOpened(ViewNames.SaleViewModule);
+        GameObject view = GameObject.Find("UISaleUIView(Clone)");
+        bool artwork = view.transform.Find("A_" + sale.showID).gameObject.activeSelf;
+        string price = game.Label(view, "btn_Sale_Buy_Price");
+        UICamera.DispatchClick(view.transform.Find("btn_Sale_Buy").gameObject);
+        int afterBuy = GameDM.GetDiamond();
+        bool stillOpen = Views.IsOpened(ViewNames.SaleViewModule);
+
+        Views.CloseView(ViewNames.SaleViewModule);
+        info.isOpen = false;
+        RestoreHome();
+        GameDM.tempBoardCount = boards;
+        Assert.False(openAtSeven);
+        Assert.True(openAtEight);
+        Assert.True(artwork);
+        Assert.Equal(sale.showID == 31 ? "$4.99" : "$0.99", price);
+        Assert.Equal(diamonds, afterBuy);
+        Assert.True(stillOpen);
+    }
+}
