@@ -19,6 +19,7 @@ static class Program
         {
             if (args[i] == "--data") data = args[i + 1];
             else if (args[i] == "--ui") ui = args[i + 1];
+            else if (args[i] == "--servers") LocalServers.Enabled = args[i + 1] == "on"; // the replacement servers (stubs/Servers)
         }
         Directory.CreateDirectory(data);
         Application.persistentDataPath = Path.GetFullPath(data);

@@ -51,6 +51,8 @@ public class EventRegistrar
     {
         foreach (IEventObject item in m_objects[eventName].ToArray())
         {
+            if (item is UnityEngine.Object && (UnityEngine.Object)item == null)
+                continue; // 已销毁的对象
             item.OnTriggerEvent(new ZS_EVENTDATA((int)eventName, data));
         }
     }

@@ -1454,6 +1454,7 @@ public class GameStartViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUT
             mainBtnStateDic[ViewState.view_Theme].ar.Play("off");
             return;
         }
+        ZS_Entity<ZS_ViewSystemController>.GetEntity().OpenView(ViewNames.ThemeUI);
         viewState = ViewState.view_Theme;
         SwitchSubView();
         UmengUtils.m_builder.SendMessageByID(GAEventType.UI_Tap_Theme);

@@ -1,12 +1,12 @@
 namespace ZhuShou
 {
     /// <summary>
-    /// 物品类型 (Item_Award.type, 数值同 AwardType)
+    /// 物品类型 (Item_Award.type, 数值同 AwardType; 角色碎片为 6)
     /// </summary>
     public enum ItemType
     {
         Gold = (int)AwardType.Star,
         Diamond = (int)AwardType.Diamonds,
-        Role = (int)AwardType.Role,
+        Role = (int)AwardType.Rolepiece,
     }
 }

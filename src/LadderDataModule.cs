@@ -749,7 +749,7 @@ public class LadderDataElement
         {
             return GetUpReward;
         }
-        else if (myRanking <= ladderData.staygradingNum)
+        else if (myRanking <= ladderData.staygradingNum + ladderData.upgradingNum)
         {
             return GetStayReward;
         }

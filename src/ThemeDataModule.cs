@@ -15,12 +15,18 @@ public class ThemeDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
         return DataNames.Theme;
     }
 
+    //选用主题：没有地图时（主页）也记下，下一张地图按它加载
     public void OperateEvent(ZS_EVENTDATA eventObject)
     {
+        if (eventObject.m_eventId == (int)EventNameList.e_ChangeTheme)
+        {
+            curThemeType = (ThemeType)eventObject.m_eventObject;
+        }
     }
 
     public void RegisterEvents(ZS_EVENT_MANAGER eventSystem)
     {
+        eventSystem.EventRegister((int)EventNameList.e_ChangeTheme, this);
     }
 
     /// <summary>

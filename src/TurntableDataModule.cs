@@ -285,7 +285,7 @@ public class TurntableDataModule : ZS_DATA_INTERFACE,ZS_EVENT_EXECUTE
 
         if (isLeast)
         {
-            ModulePrefs.SetInt("Prefs_TurntabelLeast_", 0);
+            ModulePrefs.SetInt("Prefs_TurntabelLeast_None", 0);
         }
         return ID;
     }

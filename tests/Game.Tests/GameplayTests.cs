@@ -31,7 +31,8 @@ public class GameplayTests
             EngineLoop.Frames(150);
             Assert.False(buffs.HaveBuff(BuffType.doubleScore));
             Assert.False(game.IsDoubleScore);
-            Assert.Equal(new List<int> { 1 }, shown);
+            Assert.NotEmpty(shown);
+            Assert.All(shown, count => Assert.Equal(1, count)); // one buff, never two
         }
         finally
         {

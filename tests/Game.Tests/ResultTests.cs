@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Dying and continuing (J16) and the result of a cleared level (J15) in the started game (Default UI: the
+// ttb continue and result views): level 1 played as PlayTests does, a death forced from the turning cannon.
+[Collection("Game")]
+public class ResultTests
+{
+    readonly StartedGame game;
+
+    public ResultTests(StartedGame game)
+    {
+        this.game = game;
+    }
+
+    static void Tap()
+    {
+        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Began, tapCount = 1 });
+        EngineLoop.Frame();
+        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Ended, tapCount = 1 });
+        EngineLoop.Frame();
+    }
+
+    static ZSBoomAbstract Loaded()
+    {
+        PlayerController player = PlayerController.instance;
+        bool ready = player != null && player.m_playerType == PlayerType.LOAD && ZSController.CanResponseScreenTouch;
+        return ready ? player.CurrentCannonBase : null;
+    }
+
+    static void Click(GameObject view, string name)
+    {
+        UICamera.DispatchClick(view.transform.Find(name).gameObject);
+        EngineLoop.Frames(30);
+    }
+
+    // Level 1 entered and played cannon to cannon until `stop` holds.
+    static void PlayLevelOneUntil(Func<bool> stop)
+    {
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, "1|1");
+        for (int i = 0; i < 4000 && !stop(); i++)
+        {
+            ZSBoomAbstract cannon = Loaded();
+            if (cannon is BoomRotation ? Math.Abs(cannon.GetCurrentAngle()) < 4
+                : cannon is BoomMove ? Math.Abs(((BoomMove)cannon).m_cannon.transform.localPosition.x) < 0.3f
+                : cannon != null && !(cannon is BoomStaticAutoLaunch))
+                Tap();
+            else
+                EngineLoop.Frame();
+        }
+    }
+
+    // Dies in the second segment (half the level climbed, so a continue is offered) and waits for the offer.
+    static GameObject DieOnTheTurningCannon()
+    {
+        PlayLevelOneUntil(() => Loaded() is BoomRotation);
+        ZSBoomAbstract turning = Loaded();
+        while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();
+        Tap();
+        GameObject offer = GameLauncher.instance.GameContinueUI;
+        for (int i = 0; i < 300 && !offer.activeSelf; i++) EngineLoop.Frame();
+        Assert.True(offer.activeSelf);
+        return offer;
+    }
+
+    // As the ttb home leaves a run (ttbGameContinueUIView.BackHomeUI), without opening it.
+    static void LeaveTheRun()
+    {
+        ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView("GameplayUIViewModule");
+        ModuleManager.GetGameController.RespawnDestroyController();
+        EngineLoop.Frame();
+    }
+
+    [Fact]
+    public void AContinueByVideoPutsThePlayerBackOnTheLastCannon()
+    {
+        GameObject offer = DieOnTheTurningCannon();
+        int logged = game.Log.Count;
+        Assert.Equal("300", game.Label(offer, "ConsumeStarCount"));
+
+        Click(offer, "AdButton");
+        EngineLoop.Frames(60);
+        Assert.False(offer.activeSelf);
+        Assert.True(GameLauncher.instance.GamePlayUI.activeSelf);
+        ZSBoomAbstract cannon = PlayerController.instance.CurrentCannonBase;
+        Assert.True(cannon is BoomRotation);
+        Assert.Equal("1_map1002", cannon.transform.parent.name);
+        Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
+        LeaveTheRun();
+    }
+
+    [Fact]
+    public void AContinueForStarsIsRefusedWithTooFewAndNoGoesHome()
+    {
+        GameObject offer = DieOnTheTurningCannon();
+        int stars = LocalDatabase.StarCount;
+        LocalDatabase.StarCount = 299;
+        try
+        {
+            Click(offer, "YesButton");
+            GameObject dialog = GameLauncher.instance.ModelDialogUI;
+            Assert.True(dialog.activeSelf);
+            Assert.Equal("Star not enough! Back to Home?", game.Label(dialog, "Content"));
+            Assert.Equal(299, LocalDatabase.StarCount);
+
+            Click(dialog, "NoButton");
+            Assert.False(dialog.activeSelf);
+            Assert.True(offer.activeSelf);
+            Click(offer, "NoButton");
+            Assert.False(offer.activeSelf);
+            Assert.True(GameLauncher.instance.homeUI.activeSelf);
+        }
+        finally
+        {
+            LocalDatabase.StarCount = stars;
+            ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView("HomeUIViewModule");
+        }
+    }
+
+    [Fact]
+    public void AClearedLevelShowsItsResultAndYesStartsTheNext()
+    {
+        PlayLevelOneUntil(() => ModuleManager.GetGameController.m_gameType == GameType.ENDING);
+        GameObject result = GameLauncher.instance.GameResultUI;
+        for (int i = 0; i < 300 && !result.activeSelf; i++) EngineLoop.Frame();
+        Assert.True(result.activeSelf);
+        Assert.Equal("LEVEL 1", game.Label(result, "LevelTip"));
+
+        Click(result, "YesButton");
+        Assert.False(result.activeSelf);
+        Assert.Equal(2, ModuleManager.GetLevelDataModule().GetCurrentLevelIndex());
+        Assert.Equal("Fristcannon", PlayerController.instance.CurrentCannonBase.name);
+        ModuleManager.GetLevelDataModule().SetCurrentLevelIndex(1);
+        LeaveTheRun();
+    }
+}
