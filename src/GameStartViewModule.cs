@@ -600,6 +600,7 @@ public class GameStartViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUT
     #region 自动生成的方法
     public void ViewOpen()
     {
+        panel_chapter.SetActive(true);
         ZS_Entity<ZS_ViewSystemController>.GetEntity().OpenView(ViewNames.LvlUI);
 
         GetGameDataModule().MainUIState = 1;

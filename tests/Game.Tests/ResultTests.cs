@@ -92,6 +92,40 @@ public class ResultTests
         LeaveTheRun();
     }
 
+    // Under SkinChange the NGUI respawn view offers the continue; its video reopens the NGUI home on the way
+    // back (RespawnViewModule.DoRespawn). Level 1 cleared, as the home's first-show rule would restart it.
+    [Fact]
+    public void UnderSkinChangeAContinueByVideoPutsThePlayerBackOnTheLastCannon()
+    {
+        UISystemType ui = GameLauncher.instance.gameUISystem;
+        GameLauncher.instance.gameUISystem = UISystemType.SkinChange;
+        LevelDataModule levels = ModuleManager.GetLevelDataModule();
+        levels.SaveLevelID(levels.GetChapterDataElement(1).GetLevelAsIndex(1).data.ID);
+        int logged = game.Log.Count;
+        try
+        {
+            PlayLevelOneUntil(() => Loaded() is BoomRotation);
+            ZSBoomAbstract turning = Loaded();
+            while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();
+            Tap();
+            GameObject offer = null;
+            for (int i = 0; i < 300 && offer == null; i++, EngineLoop.Frame()) offer = GameObject.Find("UIRespawnUIView(Clone)");
+
+            UICamera.DispatchClick(offer.transform.Find("Btn_AD").gameObject);
+            EngineLoop.Frames(120);
+            Assert.Null(GameObject.Find("UIRespawnUIView(Clone)"));
+            ZSBoomAbstract cannon = PlayerController.instance.CurrentCannonBase;
+            Assert.True(cannon is BoomRotation);
+            Assert.Equal("1_map1002", cannon.transform.parent.name);
+            Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
+        }
+        finally
+        {
+            GameLauncher.instance.gameUISystem = ui;
+            LeaveTheRun();
+        }
+    }
+
     [Fact]
     public void AContinueForStarsIsRefusedWithTooFewAndNoGoesHome()
     {

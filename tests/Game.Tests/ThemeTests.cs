@@ -86,9 +86,7 @@ public class ThemeTests
         int granted = props.GetPropCount(PropsDataModule.PropType.JumpCannon1);
         float paused = Time.timeScale;
         GameObject play = views.GetViewModule<PlayViewModule>(ViewNames.PLAY_VIEW).ViewRootObj;
-        // The prop's button handler (its icon's collider state is left by earlier runs of the shared game).
-        Child(play, "PropItem1").GetComponent<Play_PropItem>().OnClickUse();
-        EngineLoop.Frames(2);
+        Click(Child(play, "PropItem1"));
         bool closed = !views.IsOpened(ViewNames.TutorialViewModule);
         int done = PlayerPrefs.GetInt("tutorial_id_1");
         EnterLevel(2);

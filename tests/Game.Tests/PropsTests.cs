@@ -1,0 +1,177 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Props before and during a run (J6, J8) and the endless start with its ladder tutorial (J10, J36), in the
+// started game: the loadout opened as a level button opens it, the HUD's prop slots clicked, endless entered
+// as the report's Home button leaves it (Infinite, map loaded) and then the home's Btn_InfiniteStart.
+[Collection("Game")]
+public class PropsTests
+{
+    readonly StartedGame game;
+
+    public PropsTests(StartedGame game)
+    {
+        this.game = game;
+    }
+
+    static ZS_ViewSystemController Views { get { return ZS_Entity<ZS_ViewSystemController>.GetEntity(); } }
+
+    static GameObject Child(GameObject root, string path)
+    {
+        return root.GetComponentsInChildren<Transform>(true).First(t => (t.parent != null ? t.parent.name + "/" : "") + t.name == path || t.name == path).gameObject;
+    }
+
+    static void Click(GameObject root, string path)
+    {
+        UICamera.DispatchClick(Child(root, path));
+        EngineLoop.Frame();
+    }
+
+    // Props unlock by cleared level (GameDefine.KVP_Props, up to level 6).
+    static void UnlockProps()
+    {
+        for (int id = 1; id <= 6; id++) ModuleManager.GetLevelDataModule().SaveLevelID(id);
+    }
+
+    static void StartLevel()
+    {
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, "1|1");
+        for (int i = 0; i < 600 && !(PlayerController.instance != null && ZSController.CanResponseScreenTouch); i++) EngineLoop.Frame();
+        EngineLoop.Frames(10);
+    }
+
+    [Fact]
+    public void TheLoadoutBuysWithStarsRefundsOnDeselectOrCloseAndStartsWithTheShield()
+    {
+        UnlockProps();
+        if (Views.IsOpened(ViewNames.PLAY_VIEW)) Views.CloseView(ViewNames.PLAY_VIEW);
+        int stars = LocalDatabase.StarCount;
+        LocalDatabase.StarCount = 500;
+        PropsDataModule props = PropsDataModule.GetInstance;
+        props.SetPropCount(PropsDataModule.PropType.Shield, -props.GetPropCount(PropsDataModule.PropType.Shield));
+        bool? go = null;
+        CustomspassViewModule.Show(r => go = r, 7);
+        GameObject loadout = Views.GetViewModule<CustomspassViewModule>(ViewNames.CustomspassUI).ViewRootObj;
+
+        Click(loadout, "GroupItem1/Sprite_Icon");
+        int afterCannon = LocalDatabase.StarCount;
+        Click(loadout, "GroupItem1/Sprite_Icon");
+        int afterDeselect = LocalDatabase.StarCount;
+        Click(loadout, "GroupItem3/Sprite_Icon");
+        Click(loadout, "btn_Close");
+        int afterClose = LocalDatabase.StarCount;
+        bool? closed = go;
+
+        CustomspassViewModule.Show(r => go = r, 7);
+        Click(loadout, "GroupItem3/Sprite_Icon");
+        Click(loadout, "btn_BuyB");
+        int afterBuy = LocalDatabase.StarCount;
+        StartLevel();
+        bool shielded = BuffController.instance.HaveBuff(BuffType.shield) && ModuleManager.GetGameDataModule().IsEquipShield;
+        int left = props.GetPropCount(PropsDataModule.PropType.Shield);
+        bool survived = false;
+        EventDispatcher.EventHandler crash = o => survived = PlayerController.instance.m_playerType != PlayerType.DEATH;
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.Refresh_ShieldCrash, crash);
+        UnityEngine.Object.FindObjectsOfType<ObstacleWall>().First().OnCollisionRegister(null); // the player hits a wall
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.Refresh_ShieldCrash, crash);
+        LocalDatabase.StarCount = stars;
+
+        Assert.Equal(350, afterCannon);
+        Assert.Equal(500, afterDeselect);
+        Assert.Equal(500, afterClose);
+        Assert.False(closed);
+        Assert.Equal(490, afterBuy);
+        Assert.True(go);
+        Assert.True(shielded);
+        Assert.Equal(0, left);
+        Assert.True(survived);
+        Assert.NotEqual(PlayerType.DEATH, PlayerController.instance.m_playerType);
+    }
+
+    [Fact]
+    public void APropSlotUsesAnOwnedPropAndWithoutStarsItsVideoGivesIt()
+    {
+        UnlockProps();
+        StartLevel();
+        PropsDataModule props = PropsDataModule.GetInstance;
+        props.SetPropCount(PropsDataModule.PropType.SlowTime, 1 - props.GetPropCount(PropsDataModule.PropType.SlowTime));
+        GameObject hud = Views.GetViewModule<PlayViewModule>(ViewNames.PLAY_VIEW).ViewRootObj;
+        Click(hud, "PropItem3");
+        int afterUse = props.GetPropCount(PropsDataModule.PropType.SlowTime);
+        bool slow = BuffController.instance.HaveBuff(BuffType.SlowTime);
+
+        int stars = LocalDatabase.StarCount;
+        LocalDatabase.StarCount = 0;
+        Click(hud, "PropItem1");
+        bool videoOffered = Views.IsOpened(ViewNames.CustomspassUI_Video);
+        GameObject video = Views.GetViewModule<CustomspassVideoViewModule>(ViewNames.CustomspassUI_Video).UIRoot;
+        Click(video, "btn_BuyB");
+        EngineLoop.Frames(5);
+        int given = props.GetPropCount(PropsDataModule.PropType.JumpCannon1);
+        Click(video, "btn_Full");
+        int afterTake = props.GetPropCount(PropsDataModule.PropType.JumpCannon1);
+        LocalDatabase.StarCount = stars;
+
+        Assert.Equal(0, afterUse);
+        Assert.True(slow);
+        Assert.True(videoOffered);
+        Assert.Equal(2, given);
+        Assert.Equal(1, afterTake); // the video's prop is used at once
+        Assert.False(Views.IsOpened(ViewNames.CustomspassUI_Video));
+    }
+
+    [Fact]
+    public void TheFirstEndlessStartShowsTheLadderTutorialOnceAndTheHudShowsTheTarget()
+    {
+        bool clock = LocalTime.HaveLocal;
+        LocalTime.HaveLocal = true; // the trusted clock was reached
+        LadderDataModule ladder = ModuleManager.GetLadderDataModule();
+        ladder.SetLadderTask_isDone(1, false); // never played endless
+        ladder.SetLadderTask_isDone(2, false);
+        ModulePrefs.SetBool("filed_CanShowStartUpEffect" + ladder.LadderElement.LadderData.ID, false);
+        StartLevel();
+        GameObject warning = Child(GameLauncher.instance.gameObject, "UIWarningUIView(Clone)");
+        EndlessFromReportHome();
+        bool board1 = Child(warning, "m_Board_1").activeSelf;
+        string text1 = Child(warning, "lbl_Tutorial_1").GetComponent<UILabel>().text;
+        EngineLoop.Frames(70);
+        Click(warning, "btn_TutorialStep");
+        EngineLoop.Frames(130);
+        string text2 = Child(warning, "lbl_Tutorial_2").GetComponent<UILabel>().text;
+        bool board2 = Child(warning, "m_Board_2").activeSelf;
+        Click(warning, "btn_TutorialStep");
+        EngineLoop.Frames(30);
+        GameObject hud = Views.GetViewModule<PlayViewModule>(ViewNames.PLAY_VIEW).ViewRootObj;
+        string target = Child(hud, "lbl_LadderTargetScore").GetComponent<UILabel>().text;
+        bool ladderShown = Child(hud, "Group_LadderInfo").activeInHierarchy;
+
+        EndlessFromReportHome();
+        bool again = Child(warning, "m_Board_1").activeSelf;
+        EngineLoop.Frames(120);
+        LocalTime.HaveLocal = clock;
+
+        Assert.True(board1);
+        Assert.Equal(LanguageManager.GetInfoByID(1175).Replace("\\n", "\n"), text1);
+        Assert.True(board2);
+        Assert.Equal(LanguageManager.GetInfoByID(1176).Replace("\\n", "\n"), text2);
+        Assert.Equal(ModuleManager.GetLadderDataModule().LadderElement.LadderData.instantScore.ToString(), target);
+        Assert.True(ladderShown);
+        Assert.False(again);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(MatchType.Infinite, ModuleManager.GetGameController.m_mathchType);
+    }
+
+    // As the report's Home button: endless mode and its map; then the home's Btn_InfiniteStart.
+    static void EndlessFromReportHome()
+    {
+        if (Views.IsOpened(ViewNames.PLAY_VIEW)) Views.CloseView(ViewNames.PLAY_VIEW);
+        ModuleManager.GetGameController.m_mathchType = MatchType.Infinite;
+        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA((int)ZS_EVENT_ID.START_GAME, GameType.LOAD));
+        EngineLoop.Frames(30);
+        // The home (another part) is not reopened here: its button's bound handler runs as its click would.
+        EventDelegate.Execute(Child(GameLauncher.instance.mainUI, "Btn_InfiniteStart").GetComponent<UIButton>().onClick);
+        EngineLoop.Frames(75);
+    }
+}
