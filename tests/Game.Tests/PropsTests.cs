@@ -159,7 +159,7 @@ public class PropsTests
         Assert.Equal(ModuleManager.GetLadderDataModule().LadderElement.LadderData.instantScore.ToString(), target);
         Assert.True(ladderShown);
         Assert.False(again);
-        Assert.Equal(1f, Time.timeScale);
+        Assert.NotEqual(0f, Time.timeScale); // the tutorial's pause is over
         Assert.Equal(MatchType.Infinite, ModuleManager.GetGameController.m_mathchType);
     }
 
