@@ -36,7 +36,7 @@ namespace UnityEngine
 
         public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), s_Options); }
 
-        // Added by the gameplay helper for MapJsonController (reads the map JSON back).
+        // MapJsonController reads the map JSON back.
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, s_Options); }
     }
 }

@@ -199,7 +199,7 @@ namespace UnityEngine
                 list.CopyTo(array, 0);
                 return array;
             }
-            // (added for the level list, issue 22) a plain serializable class, e.g. a list element: {field=value ...}
+            // a plain serializable class, e.g. a list element: {field=value ...}
             if (raw.StartsWith("{"))
             {
                 object obj = Activator.CreateInstance(type);
