@@ -1,27 +1,24 @@
 // Stand-in for the app store's billing service: no store is reached here, so every purchase answers
-// unpaid (failed, with a failure reason) and a restore finds nothing. Only tests set TestPays, which
-// makes a purchase answer paid.
+// unpaid (failed, with a failure reason) and a restore finds nothing. The store's answer is the one
+// replaceable member: a test may put a paying store in its place; no start or setting does.
 using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
 public static class Billing
 {
-    // Set only by tests.
-    public static bool TestPays;
+    // (product id, onResult(paid, failure reason when unpaid, receipt when paid))
+    public static Action<string, Action<bool, PurchaseFailureReason, string>> Store = Unpaid;
 
-    // onResult(paid, failure reason when unpaid, receipt when paid)
+    static void Unpaid(string productId, Action<bool, PurchaseFailureReason, string> onResult)
+    {
+        Debug.Log("Billing purchase: " + productId + " unpaid");
+        onResult(false, PurchaseFailureReason.PaymentDeclined, string.Empty);
+    }
+
     public static void Purchase(string productId, Action<bool, PurchaseFailureReason, string> onResult)
     {
-        Debug.Log("Billing purchase: " + productId + (TestPays ? " paid" : " unpaid"));
-        if (TestPays)
-        {
-            onResult(true, PurchaseFailureReason.PaymentDeclined, "receipt:" + productId);
-        }
-        else
-        {
-            onResult(false, PurchaseFailureReason.PaymentDeclined, string.Empty);
-        }
+        Store(productId, onResult);
     }
 
     // onResult(product ids restored): none, the store is not reached.

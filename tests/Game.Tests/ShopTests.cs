@@ -110,9 +110,10 @@ public class ShopTests
 
         UICamera.DispatchClick(pack.btn.gameObject);
         int afterRefusal = GameDM.GetDiamond();
-        Billing.TestPays = true;
+        var store = Billing.Store;
+        Billing.Store = (id, onResult) => onResult(true, UnityEngine.Purchasing.PurchaseFailureReason.PaymentDeclined, "receipt:" + id);
         UICamera.DispatchClick(pack.btn.gameObject);
-        Billing.TestPays = false;
+        Billing.Store = store;
         int afterPaid = GameDM.GetDiamond();
 
         CloseShop();
