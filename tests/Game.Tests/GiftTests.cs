@@ -15,13 +15,6 @@ public class GiftTests
         this.game = game;
     }
 
-    static GameObject Child(GameObject view, string name)
-    {
-        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
-    }
-
     [Fact]
     public void AnOpenedChestCreditsEachItemItShows()
     {
@@ -36,8 +29,8 @@ public class GiftTests
         List<string> shown = new List<string>();
         for (int i = 0; i < 10 && view.activeSelf; i++)
         {
-            shown.Add(Child(view, "Detail").activeSelf ? Child(view, "icon").GetComponent<UISprite>().spriteName : "");
-            UICamera.DispatchClick(Child(view, "ScreenButton"));
+            shown.Add(StartedGame.Child(view, "Detail").activeSelf ? StartedGame.Child(view, "icon").GetComponent<UISprite>().spriteName : "");
+            UICamera.DispatchClick(StartedGame.Child(view, "ScreenButton"));
             EngineLoop.Frames(60);
         }
         int starItem = rewards.Where(r => r.itemID == 1).Sum(r => r.num);

@@ -12,13 +12,6 @@ public class HomeTests
         this.game = game;
     }
 
-    static GameObject Child(GameObject view, string name)
-    {
-        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
-    }
-
     [Fact]
     public void ALevelButtonIsLockedUntilItsPrerequisiteIsCleared()
     {
@@ -28,10 +21,10 @@ public class HomeTests
 
         item.DoInit(chapter.GetLevelAsIndexNew(13)); // needs level 12, not cleared
         bool lockedClickable = item.btn.GetComponent<BoxCollider>().enabled;
-        bool lockShown = Child(go, "Lock").activeSelf;
+        bool lockShown = StartedGame.Child(go, "Lock").activeSelf;
         item.DoInit(chapter.GetLevelAsIndexNew(1)); // needs nothing
         bool openClickable = item.btn.GetComponent<BoxCollider>().enabled;
-        bool openLockShown = Child(go, "Lock").activeSelf;
+        bool openLockShown = StartedGame.Child(go, "Lock").activeSelf;
 
         EngineLoop.Frame();
         EventRegistrar.Builder.RemoveObject(EventNameList.On_SaveLevelData, item);
@@ -51,9 +44,9 @@ public class HomeTests
         var views = ZS_Entity<ZS_ViewSystemController>.GetEntity();
         GameStartViewModule home = views.GetViewModule<GameStartViewModule>(ViewNames.GAME_START_VIEW);
         GameObject mainUI = GameLauncher.instance.mainUI;
-        GameObject roleTab = Child(mainUI, "btn_Role");
+        GameObject roleTab = StartedGame.Child(mainUI, "btn_Role");
         PlayerPrefs.DeleteKey("btn_view_Role");
-        Child(mainUI, "_role").GetComponent<MainBtnItem>().SetUnlockState(false);
+        StartedGame.Child(mainUI, "_role").GetComponent<MainBtnItem>().SetUnlockState(false);
 
         UICamera.DispatchClick(roleTab);
         bool openedWhileLocked = views.IsOpened(ViewNames.Role);
@@ -68,7 +61,7 @@ public class HomeTests
 
         PlayerPrefs.DeleteKey("btn_view_Role");
         PlayerPrefs.DeleteKey("btn_view_Options");
-        Child(mainUI, "_role").GetComponent<MainBtnItem>().SetUnlockState(false);
+        StartedGame.Child(mainUI, "_role").GetComponent<MainBtnItem>().SetUnlockState(false);
         Assert.False(openedWhileLocked);
         Assert.True(unlocked);
         Assert.True(clickable);

@@ -15,29 +15,12 @@ public class PlayTests
         this.game = game;
     }
 
-    static void Tap()
-    {
-        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Began, tapCount = 1 });
-        EngineLoop.Frame();
-        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Ended, tapCount = 1 });
-        EngineLoop.Frame();
-    }
-
-    // The cannon the player waits in, once the screen takes taps.
-    static ZSBoomAbstract Loaded()
-    {
-        PlayerController player = PlayerController.instance;
-        bool ready = player != null && player.m_playerType == PlayerType.LOAD && ZSController.CanResponseScreenTouch;
-        return ready ? player.CurrentCannonBase : null;
-    }
-
     static void EnterLevelOne()
     {
         EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, "1|1");
         EngineLoop.Frames(10);
         Assert.Equal("Fristcannon", PlayerController.instance.CurrentCannonBase.name);
-        for (int i = 0; i < 600 && Loaded() == null; i++) EngineLoop.Frame();
+        for (int i = 0; i < 600 && StartedGame.Loaded() == null; i++) EngineLoop.Frame();
     }
 
     // Taps when a shot reaches the next cannon: a turning barrel near upright, a sliding cannon near the
@@ -46,11 +29,11 @@ public class PlayTests
     {
         for (int i = 0; i < 3000 && !stop(); i++)
         {
-            ZSBoomAbstract cannon = Loaded();
+            ZSBoomAbstract cannon = StartedGame.Loaded();
             if (cannon is BoomRotation ? Math.Abs(cannon.GetCurrentAngle()) < 4
                 : cannon is BoomMove ? Math.Abs(((BoomMove)cannon).m_cannon.transform.localPosition.x) < 0.3f
                 : cannon != null && !(cannon is BoomStaticAutoLaunch))
-                Tap();
+                StartedGame.Tap();
             else
                 EngineLoop.Frame();
         }
@@ -73,11 +56,11 @@ public class PlayTests
     {
         EnterLevelOne();
         int logged = game.Log.Count;
-        PlayUntil(() => Loaded() is BoomRotation);
-        ZSBoomAbstract turning = Loaded();
+        PlayUntil(() => StartedGame.Loaded() is BoomRotation);
+        ZSBoomAbstract turning = StartedGame.Loaded();
         Assert.Equal("1_map1002", turning.transform.parent.name);
         while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();
-        Tap();
+        StartedGame.Tap();
         EngineLoop.Frames(60);
         Assert.Equal(PlayerType.DEATH, PlayerController.instance.m_playerType);
         Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));

@@ -15,22 +15,6 @@ public class ResultTests
         this.game = game;
     }
 
-    static void Tap()
-    {
-        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Began, tapCount = 1 });
-        EngineLoop.Frame();
-        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Ended, tapCount = 1 });
-        EngineLoop.Frame();
-    }
-
-    static ZSBoomAbstract Loaded()
-    {
-        PlayerController player = PlayerController.instance;
-        bool ready = player != null && player.m_playerType == PlayerType.LOAD && ZSController.CanResponseScreenTouch;
-        return ready ? player.CurrentCannonBase : null;
-    }
-
     static void Click(GameObject view, string name)
     {
         UICamera.DispatchClick(view.transform.Find(name).gameObject);
@@ -43,11 +27,11 @@ public class ResultTests
         EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, "1|1");
         for (int i = 0; i < 4000 && !stop(); i++)
         {
-            ZSBoomAbstract cannon = Loaded();
+            ZSBoomAbstract cannon = StartedGame.Loaded();
             if (cannon is BoomRotation ? Math.Abs(cannon.GetCurrentAngle()) < 4
                 : cannon is BoomMove ? Math.Abs(((BoomMove)cannon).m_cannon.transform.localPosition.x) < 0.3f
                 : cannon != null && !(cannon is BoomStaticAutoLaunch))
-                Tap();
+                StartedGame.Tap();
             else
                 EngineLoop.Frame();
         }
@@ -56,10 +40,10 @@ public class ResultTests
     // Dies in the second segment (half the level climbed, so a continue is offered) and waits for the offer.
     static GameObject DieOnTheTurningCannon()
     {
-        PlayLevelOneUntil(() => Loaded() is BoomRotation);
-        ZSBoomAbstract turning = Loaded();
+        PlayLevelOneUntil(() => StartedGame.Loaded() is BoomRotation);
+        ZSBoomAbstract turning = StartedGame.Loaded();
         while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();
-        Tap();
+        StartedGame.Tap();
         GameObject offer = GameLauncher.instance.GameContinueUI;
         for (int i = 0; i < 300 && !offer.activeSelf; i++) EngineLoop.Frame();
         Assert.True(offer.activeSelf);
@@ -104,10 +88,10 @@ public class ResultTests
         int logged = game.Log.Count;
         try
         {
-            PlayLevelOneUntil(() => Loaded() is BoomRotation);
-            ZSBoomAbstract turning = Loaded();
+            PlayLevelOneUntil(() => StartedGame.Loaded() is BoomRotation);
+            ZSBoomAbstract turning = StartedGame.Loaded();
             while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();
-            Tap();
+            StartedGame.Tap();
             GameObject offer = null;
             for (int i = 0; i < 300 && offer == null; i++, EngineLoop.Frame()) offer = GameObject.Find("UIRespawnUIView(Clone)");
 

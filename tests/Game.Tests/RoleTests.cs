@@ -13,16 +13,9 @@ public class RoleTests
         this.game = game;
     }
 
-    static GameObject Child(GameObject view, string name)
-    {
-        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
-    }
-
     static void Click(string name)
     {
-        UICamera.DispatchClick(Child(GameLauncher.instance.roleUI, name));
+        UICamera.DispatchClick(StartedGame.Child(GameLauncher.instance.roleUI, name));
         EngineLoop.Frames(2);
     }
 
@@ -36,7 +29,7 @@ public class RoleTests
         views.GetViewModule<RoleViewModule>(ViewNames.Role).DeployItemInfo();
         views.GetViewModule<RoleViewModule>(ViewNames.Role).OnSelectRole();
         EngineLoop.Frames(3);
-        UICamera.DispatchClick(Child(GameLauncher.instance.roleUI, "UIGrid_Role").transform.GetChild(i).gameObject);
+        UICamera.DispatchClick(StartedGame.Child(GameLauncher.instance.roleUI, "UIGrid_Role").transform.GetChild(i).gameObject);
         EngineLoop.Frames(2);
         return ModuleManager.GetRoleDataModule().GetRoleAsID(i + 1);
     }
@@ -57,7 +50,7 @@ public class RoleTests
         Click("btn_Unlock");
         bool unlocked = role.IsUnLock;
         int pieces = role.PieceNum;
-        bool fightShown = Child(GameLauncher.instance.roleUI, "btn_Fight").activeInHierarchy;
+        bool fightShown = StartedGame.Child(GameLauncher.instance.roleUI, "btn_Fight").activeInHierarchy;
         Click("btn_Fight");
         int selected = ModuleManager.GetRoleDataModule().RoleSelectedID;
         int lastPlayed = PlayerPrefs.GetInt("LastPlayRoleId");
@@ -113,7 +106,7 @@ public class RoleTests
         int paid = stars - LocalDatabase.StarCount;
         Click("btn_NormalSkill_2");
         int levelAtCap = role.attr_SkillNormal_2;
-        bool upEnabled = Child(GameLauncher.instance.roleUI, "btn_UpNormalSkill").GetComponent<UIButton>().isEnabled;
+        bool upEnabled = StartedGame.Child(GameLauncher.instance.roleUI, "btn_UpNormalSkill").GetComponent<UIButton>().isEnabled;
 
         PlayerPrefs.DeleteKey("Prefs_RoleAttr_SkillNormal_1_2");
         role.attr_SkillNormal_2 = 1;

@@ -12,13 +12,6 @@ public class SettingsTests
         this.game = game;
     }
 
-    static GameObject Child(GameObject view, string name)
-    {
-        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
-    }
-
     static GameObject OpenSettings()
     {
         ZS_Entity<ZS_ViewSystemController>.GetEntity().OpenView(ViewNames.SETTING);
@@ -34,13 +27,13 @@ public class SettingsTests
         Assert.Equal("Quit game?", game.Label(view, "EndGameTxt"));
         Assert.Equal(0f, Time.timeScale);
 
-        UICamera.DispatchClick(Child(view, "CancelButton"));
+        UICamera.DispatchClick(StartedGame.Child(view, "CancelButton"));
         Assert.False(view.activeSelf);
         Assert.Equal(1f, Time.timeScale);
 
         Input.PressKey(KeyCode.Escape);
         EngineLoop.Frame();
-        UICamera.DispatchClick(Child(view, "YesButton"));
+        UICamera.DispatchClick(StartedGame.Child(view, "YesButton"));
         bool quit = EngineLoop.QuitRequested;
         EngineLoop.QuitRequested = false;
         ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView(ViewNames.EXIT_VIEW);
@@ -51,13 +44,13 @@ public class SettingsTests
     public void MusicOffIsSavedAndSilencesTheListener()
     {
         GameObject view = OpenSettings();
-        UICamera.DispatchClick(Child(view, "openMusicSprite"));
+        UICamera.DispatchClick(StartedGame.Child(view, "openMusicSprite"));
         Application.persistentDataPath = game.DataPath;
         int saved = PlayerPrefs.GetInt("IsAudioOpen", 1);
         float volume = AudioListener.volume;
-        bool offShown = Child(view, "closeMusicSprite").activeSelf;
+        bool offShown = StartedGame.Child(view, "closeMusicSprite").activeSelf;
 
-        UICamera.DispatchClick(Child(view, "closeMusicSprite"));
+        UICamera.DispatchClick(StartedGame.Child(view, "closeMusicSprite"));
         ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView(ViewNames.SETTING);
         Assert.Equal(0, saved);
         Assert.Equal(0f, volume);
@@ -69,12 +62,12 @@ public class SettingsTests
     public void SpanishIsKeptAndRegisteredViewsReReadTheirTexts()
     {
         GameObject view = OpenSettings();
-        UICamera.DispatchClick(Child(view, "Spanish"));
+        UICamera.DispatchClick(StartedGame.Child(view, "Spanish"));
         LanguageType kept = ZS_Entity<ZS_DataSystemController>.GetEntity().GetDataModule<LanguageDataModule>(DataNames.LANGUAGE).CurrentLanguage;
         string music = game.Label(view, "musicLabel");
-        bool marked = Child(view, "SpanishSprite").activeSelf && !Child(view, "englishSprite").activeSelf;
+        bool marked = StartedGame.Child(view, "SpanishSprite").activeSelf && !StartedGame.Child(view, "englishSprite").activeSelf;
 
-        UICamera.DispatchClick(Child(view, "english"));
+        UICamera.DispatchClick(StartedGame.Child(view, "english"));
         ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView(ViewNames.SETTING);
         Assert.Equal(LanguageType.SPANISH, kept);
         Assert.Equal("Música", music);

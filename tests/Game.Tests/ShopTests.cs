@@ -23,13 +23,6 @@ public class ShopTests
         get { return ZS_Entity<ZS_ViewSystemController>.GetEntity(); }
     }
 
-    static GameObject Child(GameObject view, string name)
-    {
-        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
-    }
-
     // The shared game may sit in level 1 (a first run's home drops into it): the test shows the home panel
     // as the home's ViewOpen leaves it, and hides it again afterwards.
     static bool homeWasShown;
@@ -54,19 +47,19 @@ public class ShopTests
     {
         ShowHome();
         GameObject mainUI = GameLauncher.instance.mainUI;
-        Child(mainUI, "_store").GetComponent<MainBtnItem>().SetUnlockState(true);
-        UICamera.DispatchClick(Child(mainUI, "btn_Store"));
+        StartedGame.Child(mainUI, "_store").GetComponent<MainBtnItem>().SetUnlockState(true);
+        UICamera.DispatchClick(StartedGame.Child(mainUI, "btn_Store"));
         EngineLoop.Frames(2);
-        return Child(GameLauncher.instance.shopUI, container).GetComponentsInChildren<ShopItem>()
+        return StartedGame.Child(GameLauncher.instance.shopUI, container).GetComponentsInChildren<ShopItem>()
             .First(i => (i.nameLabel != null && i.nameLabel.text == text) || i.numPriceLabel.text == text);
     }
 
     static void CloseShop()
     {
         GameObject mainUI = GameLauncher.instance.mainUI;
-        UICamera.DispatchClick(Child(mainUI, "btn_Main"));
+        UICamera.DispatchClick(StartedGame.Child(mainUI, "btn_Main"));
         Views.CloseView(ViewNames.ShopUI);
-        Child(mainUI, "_store").GetComponent<MainBtnItem>().SetUnlockState(false);
+        StartedGame.Child(mainUI, "_store").GetComponent<MainBtnItem>().SetUnlockState(false);
         EngineLoop.Frames(2);
         RestoreHome();
     }

@@ -25,6 +25,30 @@ public class StartedGame
         StartLog = new List<string>(Log);
     }
 
+    public static void Tap()
+    {
+        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Began, tapCount = 1 });
+        EngineLoop.Frame();
+        Input.SetTouches(new Touch { fingerId = 0, position = centre, phase = TouchPhase.Ended, tapCount = 1 });
+        EngineLoop.Frame();
+    }
+
+    // The cannon the player waits in, once the screen takes taps.
+    public static ZSBoomAbstract Loaded()
+    {
+        PlayerController player = PlayerController.instance;
+        bool ready = player != null && player.m_playerType == PlayerType.LOAD && ZSController.CanResponseScreenTouch;
+        return ready ? player.CurrentCannonBase : null;
+    }
+
+    public static GameObject Child(GameObject view, string name)
+    {
+        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
+            if (t.name == name) return t.gameObject;
+        return null;
+    }
+
     public string Label(GameObject view, string name)
     {
         return view.GetComponentsInChildren<UILabel>(true).First(l => l.name == name).text;

@@ -13,13 +13,6 @@ public class ThemeTests
         this.game = game;
     }
 
-    static GameObject Child(GameObject view, string name)
-    {
-        foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
-    }
-
     static void Click(GameObject go)
     {
         UICamera.DispatchClick(go);
@@ -41,18 +34,18 @@ public class ThemeTests
         int diamonds = data.GetDiamond();
         data.ChangeDiamond(300);
         GameDataModule.UnlockMainBtn(GameStartViewModule.ViewState.view_Theme);
-        Child(mainUI, "_theme").GetComponent<MainBtnItem>().SetUnlockState(true);
+        StartedGame.Child(mainUI, "_theme").GetComponent<MainBtnItem>().SetUnlockState(true);
         mainUI.SetActive(true);
 
-        Click(Child(mainUI, "btn_Theme"));
+        Click(StartedGame.Child(mainUI, "btn_Theme"));
         bool opened = ZS_Entity<ZS_ViewSystemController>.GetEntity().IsOpened(ViewNames.ThemeUI);
-        GameObject night = Child(mainUI, "ThemeGrid").transform.GetChild(1).gameObject;
+        GameObject night = StartedGame.Child(mainUI, "ThemeGrid").transform.GetChild(1).gameObject;
         Click(night);
         EngineLoop.Frames(60); // the grid springs to it; the centred item is the one the buttons act on
-        Click(Child(night, "unlockBtn"));
+        Click(StartedGame.Child(night, "unlockBtn"));
         int paid = diamonds + 300 - data.GetDiamond();
         bool unlocked = data.ThemeDM.IsUnlockTheme(ThemeType.Point1);
-        Click(Child(night, "selectBtn"));
+        Click(StartedGame.Child(night, "selectBtn"));
         ThemeType chosen = data.ThemeDM.curThemeType;
         mainUI.SetActive(false);
         EnterLevel(1);
@@ -64,7 +57,7 @@ public class ThemeTests
         data.ThemeDM.SaveThemeData(info);
         data.ChangeDiamond(diamonds - data.GetDiamond());
         PlayerPrefs.DeleteKey("btn_view_Theme");
-        Child(mainUI, "_theme").GetComponent<MainBtnItem>().SetUnlockState(false);
+        StartedGame.Child(mainUI, "_theme").GetComponent<MainBtnItem>().SetUnlockState(false);
         ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView(ViewNames.ThemeUI);
         EnterLevel(1);
         Assert.True(opened);
@@ -86,7 +79,7 @@ public class ThemeTests
         int granted = props.GetPropCount(PropsDataModule.PropType.JumpCannon1);
         float paused = Time.timeScale;
         GameObject play = views.GetViewModule<PlayViewModule>(ViewNames.PLAY_VIEW).ViewRootObj;
-        Click(Child(play, "PropItem1"));
+        Click(StartedGame.Child(play, "PropItem1"));
         bool closed = !views.IsOpened(ViewNames.TutorialViewModule);
         int done = PlayerPrefs.GetInt("tutorial_id_1");
         EnterLevel(2);
