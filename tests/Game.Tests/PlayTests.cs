@@ -23,27 +23,11 @@ public class PlayTests
         for (int i = 0; i < 600 && StartedGame.Loaded() == null; i++) EngineLoop.Frame();
     }
 
-    // Taps when a shot reaches the next cannon: a turning barrel near upright, a sliding cannon near the
-    // middle, a fixed one at once; a self-firing one is left alone. Stops when `stop` holds.
-    static void PlayUntil(Func<bool> stop)
-    {
-        for (int i = 0; i < 3000 && !stop(); i++)
-        {
-            ZSBoomAbstract cannon = StartedGame.Loaded();
-            if (cannon is BoomRotation ? Math.Abs(cannon.GetCurrentAngle()) < 4
-                : cannon is BoomMove ? Math.Abs(((BoomMove)cannon).m_cannon.transform.localPosition.x) < 0.3f
-                : cannon != null && !(cannon is BoomStaticAutoLaunch))
-                StartedGame.Tap();
-            else
-                EngineLoop.Frame();
-        }
-    }
-
     [Fact]
     public void LevelOnePlayedCannonToCannonEndsSavedWithTheResult()
     {
         EnterLevelOne();
-        PlayUntil(() => ModuleManager.GetGameController.m_gameType == GameType.ENDING);
+        StartedGame.PlayUntil(() => ModuleManager.GetGameController.m_gameType == GameType.ENDING, 3000);
         Assert.Equal(GameType.ENDING, ModuleManager.GetGameController.m_gameType);
         Assert.True(ModuleManager.GetGameDataModule().AllCount > 15);
         Assert.True(PlayerPrefs.HasKey("Chapter_ID_1") && PlayerPrefs.HasKey("Chapter_ID_1_Data"));
@@ -56,7 +40,7 @@ public class PlayTests
     {
         EnterLevelOne();
         int logged = game.Log.Count;
-        PlayUntil(() => StartedGame.Loaded() is BoomRotation);
+        StartedGame.PlayUntil(() => StartedGame.Loaded() is BoomRotation, 3000);
         ZSBoomAbstract turning = StartedGame.Loaded();
         Assert.Equal("1_map1002", turning.transform.parent.name);
         while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();

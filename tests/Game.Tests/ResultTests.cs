@@ -25,16 +25,7 @@ public class ResultTests
     static void PlayLevelOneUntil(Func<bool> stop)
     {
         EventDispatcher.Instance.InvokeTrigger(EventNameList.On_EnterChapterLvl, "1|1");
-        for (int i = 0; i < 4000 && !stop(); i++)
-        {
-            ZSBoomAbstract cannon = StartedGame.Loaded();
-            if (cannon is BoomRotation ? Math.Abs(cannon.GetCurrentAngle()) < 4
-                : cannon is BoomMove ? Math.Abs(((BoomMove)cannon).m_cannon.transform.localPosition.x) < 0.3f
-                : cannon != null && !(cannon is BoomStaticAutoLaunch))
-                StartedGame.Tap();
-            else
-                EngineLoop.Frame();
-        }
+        StartedGame.PlayUntil(stop, 4000);
     }
 
     // Dies in the second segment (half the level climbed, so a continue is offered) and waits for the offer.

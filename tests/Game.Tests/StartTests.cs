@@ -42,6 +42,22 @@ public class StartedGame
         return ready ? player.CurrentCannonBase : null;
     }
 
+    // Taps when a shot reaches the next cannon: a turning barrel near upright, a sliding cannon near the
+    // middle, a fixed one at once; a self-firing one is left alone. Stops when `stop` holds.
+    public static void PlayUntil(Func<bool> stop, int frames)
+    {
+        for (int i = 0; i < frames && !stop(); i++)
+        {
+            ZSBoomAbstract cannon = Loaded();
+            if (cannon is BoomRotation ? Math.Abs(cannon.GetCurrentAngle()) < 4
+                : cannon is BoomMove ? Math.Abs(((BoomMove)cannon).m_cannon.transform.localPosition.x) < 0.3f
+                : cannon != null && !(cannon is BoomStaticAutoLaunch))
+                Tap();
+            else
+                EngineLoop.Frame();
+        }
+    }
+
     public static GameObject Child(GameObject view, string name)
     {
         foreach (Transform t in view.GetComponentsInChildren<Transform>(true))
