@@ -39,12 +39,6 @@ public class UmengUtils
 
     public void SendFirstMessageByID(string eventId, string value)
     {
-        string key = KEY_FIRST + eventId + ":" + value;
-        if (PlayerPrefs.GetInt(key, 0) == 1)
-        {
-            return;
-        }
-        PlayerPrefs.SetInt(key, 1);
-        SendMessageByID(eventId, value);
+        SendFirstMessageByID(eventId + ":" + value);
     }
 }

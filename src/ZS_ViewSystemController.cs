@@ -160,7 +160,7 @@ public class ZS_ViewSystemController : RegisterAble<string, ZS_VIEW_INTERFACE>
 
         m_panelRoots[viewName].SetActive(true);
 
-        // Depths are raised only under NGUI; the z ordering below runs either way.
+        // Depths are raised for every view (both UI sets are NGUI screens); the z ordering below runs either way.
         {
             AdjustViewDepth(view);
         }
