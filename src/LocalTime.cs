@@ -34,6 +34,13 @@ public class LocalTime : MonoBehaviour {
         {
             Debug.Log(e);
         }
+        // The platform's broadcast of the homepage sale settings (HomepageGiftDataModule keeps them).
+        WWW gift = new WWW("https://config.example/dreaming-dash/HomepageGiftInfo");
+        yield return gift;
+        if (string.IsNullOrEmpty(gift.error))
+        {
+            ZS_Entity<ZS_DataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift).InitHomepageInfo(LitJson.JsonMapper.ToObject<HomepageGiftInfo>(gift.text));
+        }
     }
     void Update()
     {

@@ -56,6 +56,7 @@ public static class LocalServers
         {
             case "/www.hko.gov.hk/cgi-bin/gts/time5a.pr": return TimeService.Answer();
             case "/config.example/dreaming-dash/TurntableEdTime": return ConfigService.TurntableEdTime();
+            case "/config.example/dreaming-dash/HomepageGiftInfo": return ConfigService.HomepageGiftInfo();
             case "/ranking.example/leaderboard/FB_Globle": return RankingService.GlobalList();
         }
         return null;

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: WWW. A request is done at once. There is no network: it reports an
+// Stand-in for the Unity engine: WWW. A request is done from the frame after it was made (as no answer
+// comes within the frame that asked). There is no network: it reports an
 // error, with empty text, unless LocalServers.Enabled is set (the host's --servers option), in which case
 // the request goes to the replacement servers on this machine (stubs/Servers) and carries their answer.
 using System;
@@ -15,6 +16,7 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
+            frame = Time.frameCount;
             if (!LocalServers.Enabled) return;
             try
             {
@@ -32,13 +34,14 @@ namespace UnityEngine
             }
         }
 
+        readonly int frame;
         public string url { get; private set; }
-        public bool isDone { get { return true; } }
+        public bool isDone { get { return Time.frameCount > frame; } }
         public string error { get; private set; } = "Cannot resolve destination host";
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public byte[] bytes { get; private set; } = new byte[0];
         public float progress { get { return 1f; } }
-        public override bool keepWaiting { get { return false; } }
+        public override bool keepWaiting { get { return !isDone; } }
         public void Dispose() { }
     }
 }

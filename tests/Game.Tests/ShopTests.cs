@@ -121,9 +121,14 @@ public class ShopTests
     {
         HomepageGiftDataModule sale = ZS_Entity<ZS_DataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift);
         int boards = GameDM.tempBoardCount, diamonds = GameDM.GetDiamond();
-        // The offer's settings come from outside the game (InitHomepageInfo has no caller in src): the test hands them in.
-        HomepageGiftInfo info = new HomepageGiftInfo { isOpen = true, limitTime = 3600, nextShowTime = 3600 };
-        sale.InitHomepageInfo(info);
+        // The offer's settings come from the config host, which LocalTime asks when it starts (the started
+        // game's own LocalTime found no network).
+        LocalServers.Enabled = true;
+        GameObject clock = new GameObject("LocalTime");
+        clock.AddComponent<LocalTime>();
+        EngineLoop.Frames(3);
+        UnityEngine.Object.Destroy(clock);
+        LocalServers.Enabled = false;
         ShowHome();
 
         // What the home's ViewOpen asks each time it is shown.
@@ -137,13 +142,12 @@ public class ShopTests
         bool openAtEight = Views.IsOpened(ViewNames.SaleViewModule);
         GameObject view = GameObject.Find("UISaleUIView(Clone)");
         bool artwork = view.transform.Find("A_" + sale.showID).gameObject.activeSelf;
-        string price = game.Label(view, "btn_Sale_Buy_Price");
+        string price = game.Label(view, "btn_Sale_Buy_Price"), countdown = game.Label(view, "Sale_CountDown_Time");
         UICamera.DispatchClick(view.transform.Find("btn_Sale_Buy").gameObject);
         int afterBuy = GameDM.GetDiamond();
         bool stillOpen = Views.IsOpened(ViewNames.SaleViewModule);
 
         Views.CloseView(ViewNames.SaleViewModule);
-        info.isOpen = false;
         RestoreHome();
         GameDM.tempBoardCount = boards;
         Assert.False(openAtSeven);
@@ -152,5 +156,6 @@ public class ShopTests
         Assert.Equal(sale.showID == 31 ? "$4.99" : "$0.99", price);
         Assert.Equal(diamonds, afterBuy);
         Assert.True(stillOpen);
+        Assert.InRange(System.TimeSpan.Parse(countdown).TotalSeconds, 7190, 7200); // the config host gives two hours
     }
 }
