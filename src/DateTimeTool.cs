@@ -18,7 +18,7 @@ public static class DateTimeTool
 
     public static TimeSpan TimeSpanForDateTime(DateTime now, DateTime last)
     {
-        return now - last;
+        return last - now;
     }
 
     public static string DateTimeToString(DateTime time)

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// A chest opened and its items shown (J31), and the stars of the result screen's video (J34) kept, in the
-// started game.
+// A chest opened and its items shown (J31), the stars of the result screen's video (J34) kept, the next-day
+// role (J29) and the report's timed gift pack (J32), in the started game.
 [Collection("Game")]
 public class GiftTests
 {
@@ -59,5 +59,42 @@ public class GiftTests
         LocalDatabase.StarCount = stars;
 
         Assert.Equal(stars + 200, kept);
+    }
+
+    [Fact]
+    public void TheNextDayRoleCountsDownTheFirstDayAndIsClaimedADayLater()
+    {
+        var views = ZS_Entity<ZS_ViewSystemController>.GetEntity();
+        LocalTime.now = System.DateTime.Now;
+        PlayerPrefs.SetString("FirstLoginTime", DateTimeTool.DateTimeToString(LocalTime.now.AddHours(-1)));
+        views.OpenView(ViewNames.ROLELOCK);
+        GameObject view = GameLauncher.instance.m_uiRoot.transform.Find("UIRoleLockUIView(Clone)").gameObject;
+        bool claimOnTheFirstDay = StartedGame.Child(view, "RoleLockButton").activeSelf;
+        string left = game.Label(view, "RoleLockLabel");
+        views.CloseView(ViewNames.ROLELOCK);
+        PlayerPrefs.SetString("FirstLoginTime", DateTimeTool.DateTimeToString(LocalTime.now.AddDays(-1)));
+        views.OpenView(ViewNames.ROLELOCK);
+        view = GameLauncher.instance.m_uiRoot.transform.Find("UIRoleLockUIView(Clone)").gameObject;
+        UICamera.DispatchClick(StartedGame.Child(view, "RoleLockButton"));
+        EngineLoop.Frames(10);
+
+        Assert.False(claimOnTheFirstDay);
+        Assert.StartsWith("22:59:", left);
+        Assert.True(ModuleManager.GetGameDataModule().PullNextDay);
+    }
+
+    [Fact]
+    public void TheTimedGiftPackWaitsOutItsTimeCountingDown()
+    {
+        GameDataModule data = ModuleManager.GetGameDataModule();
+        LocalTime.now = System.DateTime.Now;
+        ModuleManager.GetExcelDataModule().SetLastLoginTime();
+        bool offeredAtOnce = data.IsCanPackage();
+        System.TimeSpan left = data.GetPackageTimeSpan();
+        PlayerPrefs.SetString("LastLoginTime", DateTimeTool.DateTimeToString(LocalTime.now.AddMinutes(-31)));
+
+        Assert.False(offeredAtOnce);
+        Assert.InRange(left.TotalMinutes, 29.9, 30); // Timegift_Time row 1
+        Assert.True(data.IsCanPackage());
     }
 }
