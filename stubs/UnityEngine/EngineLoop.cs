@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: the player loop, which a host or a test drives.
 //   EngineLoop.Frame()    one frame: time advances 1/60 s x timeScale; Start for new scripts,
 //                         FixedUpdate, Update, Physics.StepWorld(), Invoke and coroutines, LateUpdate,
-//                         end-of-frame coroutines, due Destroy calls; then the frame's input is cleared.
+//                         due Destroy calls, end-of-frame coroutines; then the frame's input is cleared.
 //   EngineLoop.Frames(n)  n frames.
 //   EngineLoop.QuitRequested             set by Application.Quit() (which sends OnApplicationQuit).
 //   EngineLoop.SendApplicationPause(b)   sends OnApplicationPause(b).
@@ -39,8 +39,8 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             ForEachScript("LateUpdate");
-            RunCoroutines(true);
             RunDestroys();
+            RunCoroutines(true);
             Input.EndFrame();
         }
 

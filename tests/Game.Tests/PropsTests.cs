@@ -42,6 +42,15 @@ public class PropsTests
         EngineLoop.Frames(10);
     }
 
+    static PropsDataModule StartLevelOwningOne(PropsDataModule.PropType type)
+    {
+        UnlockProps();
+        StartLevel();
+        PropsDataModule props = PropsDataModule.GetInstance;
+        props.SetPropCount(type, 1 - props.GetPropCount(type));
+        return props;
+    }
+
     [Fact]
     public void TheLoadoutBuysWithStarsRefundsOnDeselectOrCloseAndStartsWithTheShield()
     {
@@ -93,10 +102,7 @@ public class PropsTests
     [Fact]
     public void APropSlotUsesAnOwnedPropAndWithoutStarsItsVideoGivesIt()
     {
-        UnlockProps();
-        StartLevel();
-        PropsDataModule props = PropsDataModule.GetInstance;
-        props.SetPropCount(PropsDataModule.PropType.SlowTime, 1 - props.GetPropCount(PropsDataModule.PropType.SlowTime));
+        PropsDataModule props = StartLevelOwningOne(PropsDataModule.PropType.SlowTime);
         GameObject hud = Views.GetViewModule<PlayViewModule>(ViewNames.PLAY_VIEW).ViewRootObj;
         Click(hud, "PropItem3");
         int afterUse = props.GetPropCount(PropsDataModule.PropType.SlowTime);
@@ -120,6 +126,19 @@ public class PropsTests
         Assert.Equal(2, given);
         Assert.Equal(1, afterTake); // the video's prop is used at once
         Assert.False(Views.IsOpened(ViewNames.CustomspassUI_Video));
+    }
+
+    // The jump carries the player at z = -2 and lands only through the next cannon's trigger.
+    [Fact]
+    public void TheJumpPropLandsThePlayerInTheNextCannonReadyForTaps()
+    {
+        StartLevelOwningOne(PropsDataModule.PropType.JumpCannon1);
+        ZSBoomAbstract next = PlayerController.instance.CurrentCannonBase.GetNextCannon();
+        Click(Views.GetViewModule<PlayViewModule>(ViewNames.PLAY_VIEW).ViewRootObj, "PropItem1");
+        for (int i = 0; i < 300 && StartedGame.Loaded() != next; i++) EngineLoop.Frame();
+
+        Assert.Same(next, StartedGame.Loaded());
+        Assert.False(PlayerController.instance.isJumping);
     }
 
     [Fact]

@@ -34,6 +34,11 @@ public class ResultTests
         PlayLevelOneUntil(() => StartedGame.Loaded() is BoomRotation);
         ZSBoomAbstract turning = StartedGame.Loaded();
         while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();
+        return DieAndWaitForTheOffer();
+    }
+
+    static GameObject DieAndWaitForTheOffer()
+    {
         StartedGame.Tap();
         GameObject offer = GameLauncher.instance.GameContinueUI;
         for (int i = 0; i < 300 && !offer.activeSelf; i++) EngineLoop.Frame();
@@ -64,6 +69,24 @@ public class ResultTests
         Assert.True(cannon is BoomRotation);
         Assert.Equal("1_map1002", cannon.transform.parent.name);
         Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
+        LeaveTheRun();
+    }
+
+    // The continue reloads the map in one frame; the sliding cannon must build a fresh tween and slide again.
+    [Fact]
+    public void AContinueAtTheSlidingCannonSetsItSlidingAgainAndTheRunGoesOn()
+    {
+        PlayLevelOneUntil(() => StartedGame.Loaded() is BoomMove);
+        Transform sliding = ((BoomMove)StartedGame.Loaded()).m_cannon.transform;
+        while (Math.Abs(sliding.localPosition.x) < 1.5f) EngineLoop.Frame();
+        Click(DieAndWaitForTheOffer(), "AdButton");
+        EngineLoop.Frames(60);
+        sliding = ((BoomMove)PlayerController.instance.CurrentCannonBase).m_cannon.transform;
+        float x = sliding.localPosition.x;
+        EngineLoop.Frames(30);
+        Assert.NotEqual(x, sliding.localPosition.x);
+        StartedGame.PlayUntil(() => StartedGame.Loaded() != null && StartedGame.Loaded().transform.parent.name == "1_map1004", 1500);
+        Assert.Equal("1_map1004", PlayerController.instance.CurrentCannonBase.transform.parent.name);
         LeaveTheRun();
     }
 
