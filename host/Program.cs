@@ -45,6 +45,8 @@ static class Program
                     break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Step(1); break;
                 case "screen": PrintScreen(); break;
+                case "pause": EngineLoop.SendApplicationPause(true); break; // the app put away, then brought back
+                case "resume": EngineLoop.SendApplicationPause(false); Step(1); break;
                 case "quit": Application.Quit(); break;
                 default: Console.WriteLine("unknown command: " + words[0]); break;
             }

@@ -35,17 +35,20 @@ public static class MoPubAndroid
 
     public static void CreateBanner(string adUnitId, MoPubBase.AdPosition position)
     {
+        Debug.Log("MoPub banner created: " + adUnitId);
         banners[adUnitId] = true;
         MoPubManager.EmitAdLoaded(adUnitId, 50f);
     }
 
     public static void DestroyBanner(string adUnitId)
     {
+        Debug.Log("MoPub banner destroyed: " + adUnitId);
         banners.Remove(adUnitId);
     }
 
     public static void ShowBanner(string adUnitId, bool shouldShow)
     {
+        Debug.Log("MoPub banner " + (shouldShow ? "shown: " : "hidden: ") + adUnitId);
         if (banners.ContainsKey(adUnitId))
         {
             banners[adUnitId] = shouldShow;

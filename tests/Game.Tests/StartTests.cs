@@ -97,4 +97,17 @@ public class StartTests
         Assert.True(LocalDatabase.IsFirstTimeRunGame);
         Assert.InRange(LocalDatabase.StarCount, 500, 599); // the 500-star grant, once, and what level 1 picked up
     }
+
+    // The app put away and brought back, as the host's `pause` / `resume` send it.
+    [Fact]
+    public void PutAwayTheGameSavesTheChestTimerAndBackItReactivatesFacebook()
+    {
+        PlayerPrefs.DeleteKey("key_pause_t");
+        int logged = game.Log.Count;
+        EngineLoop.SendApplicationPause(true);
+        Assert.True(PlayerPrefs.HasKey("key_pause_t")); // BoxManager's pause time
+        Assert.DoesNotContain("Log: FB.ActivateApp", game.Log.Skip(logged));
+        EngineLoop.SendApplicationPause(false);
+        Assert.Contains("Log: FB.ActivateApp", game.Log.Skip(logged));
+    }
 }
