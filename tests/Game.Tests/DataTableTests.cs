@@ -17,7 +17,7 @@ public class DataTableTests
         LocalModelManager tables = ZS_Entity<LocalModelManager>.GetEntity();
         IList<Cannon_level> levels = tables.GetCannon_levelModelInstance().GetAllElements();
         Assert.Equal(new[] { 1, 2 }, tables.GetCannon_chapterModelInstance().GetAllElements().Select(c => c.ID));
-        Assert.Equal(Enumerable.Range(1, 13), levels.Where(l => l.shopID == 1).Select(l => l.index));
+        Assert.Equal(Enumerable.Range(1, 37), levels.Where(l => l.shopID == 1).Select(l => l.index));
         Assert.Equal(Enumerable.Range(1, 6), levels.Where(l => l.shopID == 2).Select(l => l.index));
         Cannon_level first = tables.GetCannon_levelModelInstance().GetElementById(1);
         Assert.Equal("1002,1003", first.map);

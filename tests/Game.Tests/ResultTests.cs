@@ -145,4 +145,25 @@ public class ResultTests
         ModuleManager.GetLevelDataModule().SetCurrentLevelIndex(1);
         LeaveTheRun();
     }
+
+    // Past level 30 (ZSController.YieldDoOVer, ttbGamePlayUIViewModule.ViewOpen): level 31 entered as the
+    // ttb home's button does, its HUD shows the banner, and clearing it shows the interstitial, then the result.
+    [Fact]
+    public void LevelThirtyOneShowsTheBannerAndTheInterstitialBeforeItsResult()
+    {
+        ModuleManager.GetLevelDataModule().SetCurrentLevelIndex(31);
+        int logged = game.Log.Count;
+        ttbGameController.Instance.EnterLevel("1|31");
+        StartedGame.PlayUntil(() => ModuleManager.GetGameController.m_gameType == GameType.ENDING, 4000);
+        GameObject result = GameLauncher.instance.GameResultUI;
+        for (int i = 0; i < 300 && !result.activeSelf; i++) EngineLoop.Frame();
+        var log = game.Log.Skip(logged).ToList();
+        ModuleManager.GetLevelDataModule().SetCurrentLevelIndex(1);
+        LeaveTheRun();
+
+        Assert.Equal("LEVEL 31", game.Label(result, "LevelTip"));
+        Assert.Equal(2, log.Count(l => l == "Log: MoPub banner shown: banner")); // the ttb HUD's and the NGUI play view's
+        Assert.Contains("Log: MoPub interstitial shown: interstitial", log);
+        Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
+    }
 }
