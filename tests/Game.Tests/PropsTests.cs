@@ -91,6 +91,22 @@ public class PropsTests
     }
 
     [Fact]
+    public void TheLoadoutTitleNamesTheLevelOpenedEachTime()
+    {
+        if (Views.IsOpened(ViewNames.PLAY_VIEW)) Views.CloseView(ViewNames.PLAY_VIEW);
+        CustomspassViewModule.Show(r => { }, 1);
+        GameObject loadout = Views.GetViewModule<CustomspassViewModule>(ViewNames.CustomspassUI).ViewRootObj;
+        string first = game.Label(loadout, "Container_LimitGift_Text");
+        Click(loadout, "btn_Close");
+        CustomspassViewModule.Show(r => { }, 2);
+        string second = game.Label(loadout, "Container_LimitGift_Text");
+        Click(loadout, "btn_Close");
+
+        Assert.Equal("Level 1", first);
+        Assert.Equal("Level 2", second);
+    }
+
+    [Fact]
     public void APropSlotUsesAnOwnedPropAndWithoutStarsItsVideoGivesIt()
     {
         UnlockProps();

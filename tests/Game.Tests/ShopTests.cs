@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The shop (J24) and the homepage sale (J22) through the game's own views, in the started game.
+// The shop (J24), the homepage sale (J22) and the report's ad board through the game's own views, in the started game.
 [Collection("Game")]
 public class ShopTests
 {
@@ -157,5 +157,32 @@ public class ShopTests
         Assert.Equal(diamonds, afterBuy);
         Assert.True(stillOpen);
         Assert.InRange(System.TimeSpan.Parse(countdown).TotalSeconds, 7190, 7200); // the config host gives two hours
+    }
+
+    // Under SkinChange the report's star video is followed by an ad-board offer (ReportViewModule.SwitchTips).
+    [Fact]
+    public void TheReportsAdBoardShowsItsPriceAndItsBuyIsRefused()
+    {
+        UISystemType ui = GameLauncher.instance.gameUISystem;
+        GameLauncher.instance.gameUISystem = UISystemType.SkinChange;
+        Views.OpenView(ViewNames.REPORT_VIEW);
+        GameObject report = GameObject.Find("scoreUI");
+        UICamera.DispatchClick(StartedGame.Child(report, "Btn_RewarGold"));
+        EngineLoop.Frames(60);
+        int diamonds = GameDM.GetDiamond(), stars = LocalDatabase.StarCount;
+        int n = Enumerable.Range(1, 7).First(i => StartedGame.Child(report, "group_Empty_" + i).activeSelf);
+        string price = game.Label(report, "group_Empty_" + n + "_Btn_1_Price");
+        int logged = game.Log.Count;
+        UICamera.DispatchClick(StartedGame.Child(report, "group_Empty_" + n + "_Btn_1"));
+        EngineLoop.Frame();
+        bool offered = StartedGame.Child(report, "group_Empty_" + n + "_Btn_1").activeInHierarchy;
+
+        Views.CloseView(ViewNames.REPORT_VIEW);
+        GameLauncher.instance.gameUISystem = ui;
+        Assert.Equal(new[] { "$1.99", "$0.99", "$4.99", "$2.99", "$4.99", "$4.99", "$0.99" }[n - 1], price); // ADBoard -> Shop_Config -> Shop_Point
+        Assert.Contains(game.Log.Skip(logged), l => l.StartsWith("Log: Purchase failed, ID: com.example.cannon.p"));
+        Assert.True(offered);
+        Assert.Equal(diamonds, GameDM.GetDiamond());
+        Assert.Equal(stars, LocalDatabase.StarCount);
     }
 }
