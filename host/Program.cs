@@ -59,6 +59,7 @@ static class Program
             if (!uiSet && GameLauncher.instance != null)
             {
                 GameLauncher.instance.gameUISystem = (UISystemType)Enum.Parse(typeof(UISystemType), ui);
+                TutorialManager.instance.isOpenTutorial &= GameLauncher.instance.gameUISystem != UISystemType.SkinChange; // the scene's prop tutorial points into the NGUI play view, which the ttb skin never opens
                 uiSet = true;
             }
             EngineLoop.Frame();

@@ -1,4 +1,7 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -77,5 +80,39 @@ public class TtbTests
             Assert.True(GameLauncher.instance.GamePlayUI.activeSelf);
             Assert.Equal("1", game.Label(GameLauncher.instance.GamePlayUI, "LevelNumber"));
         });
+    }
+
+    // The built host on a save of its own under `--ui SkinChange`: a level from the ttb level select, the
+    // screen tapped after each of `waits` frames (when the shot reaches the next cannon), then its result.
+    static string PlayInTheHost(string data, int level, params int[] waits)
+    {
+        string taps = string.Concat(waits.Select(n => "frames " + n + "\ntap\n"));
+        var start = new ProcessStartInfo("dotnet", "host.dll --data " + data + " --ui SkinChange")
+        {
+            WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true
+        };
+        using (Process host = Process.Start(start))
+        {
+            host.StandardInput.Write("wait 5\nclick LevelSelectButton\nwait 1\nclick ButtonTable/Level" + level
+                + "\nwait 1\nclick btn_BuyB\n" + taps + "wait 10\nscreen\nquit\n");
+            host.StandardInput.Close();
+            string output = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            return output;
+        }
+    }
+
+    [Fact]
+    public void UnderTheTtbSkinLevelTwoFromTheSelectPlaysPastItsNguiPropTutorialToItsEnd()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "ttb-" + Guid.NewGuid().ToString("N"));
+        string one = PlayInTheHost(data, 1, 69, 10, 51, 10, 10, 36, 51, 10);
+        string two = PlayInTheHost(data, 2, 60, 9, 10, 124, 10, 10, 124, 51, 10);
+        Directory.Delete(data, true);
+        Assert.Contains("lbl_ProssText_LevelName \"Level 1\"", one);
+        Assert.Contains("lbl_ProssText_Pross \"100%\"", one);
+        Assert.DoesNotContain("UITutorialUIView", two);
+        Assert.Contains("lbl_ProssText_LevelName \"Level 2\"", two);
+        Assert.Contains("lbl_ProssText_Pross \"100%\"", two);
     }
 }
