@@ -5,7 +5,7 @@ public enum MatchType
 {
     Level,
     Infinite,
-    SINGLE,
+    SINGLE = Infinite,
     Ari,
-    Render,
+    Render = Infinite,
 }

@@ -163,6 +163,27 @@ public class PropsTests
         Assert.Equal(MatchType.Infinite, ModuleManager.GetGameController.m_mathchType);
     }
 
+    [Fact]
+    public void EndlessSegmentsFollowOnAndGoUnderTheLadderTargetLine()
+    {
+        bool clock = LocalTime.HaveLocal;
+        LocalTime.HaveLocal = true; // the trusted clock was reached: the ladder's markers show
+        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(1, true); // the start's tutorial seen
+        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(2, true);
+        StartLevel();
+        EndlessFromReportHome();
+        GameObject first = SceneController.instance.m_maps[0];
+        StartedGame.PlayUntil(() => SceneController.instance.m_count >= 8, 3000);
+        LocalTime.HaveLocal = clock;
+        Transform maps = SceneController.instance.transform;
+
+        Assert.InRange(SceneController.instance.m_count, 8, 9); // segments keep coming
+        Assert.DoesNotContain(first, SceneController.instance.m_maps); // and the passed ones go
+        Assert.Equal(2, SceneController.instance.m_maps.Count);
+        Assert.Equal("75%", maps.GetChild(2).Find("Group_Info/lbl_Txt").GetComponent<UILabel>().text);
+        Assert.True(maps.Find("Effect_LdTarget").GetComponent<Collider>().enabled);
+    }
+
     // As the report's Home button: endless mode and its map; then the home's Btn_InfiniteStart.
     static void EndlessFromReportHome()
     {
