@@ -78,7 +78,7 @@ public class BoomRotation : ZSBoomAbstract
         }
         if (m_positive)
         {
-            m_currentAngle += Time.deltaTime * m_speed;
+            m_currentAngle += Time.deltaTime * m_speed * ZSController.speedMultiply;
             // The direction flips only after crossing, so the angle can overshoot by one frame's
             // step, for example 49.9 plus 0.5 gives 50.4, then it turns back.
             if (m_currentAngle >= m_end)
@@ -88,16 +88,16 @@ public class BoomRotation : ZSBoomAbstract
         }
         else
         {
-            m_currentAngle -= Time.deltaTime * m_speed;
+            m_currentAngle -= Time.deltaTime * m_speed * ZSController.speedMultiply;
             if (m_currentAngle <= m_start)
             {
                 m_positive = true;
             }
         }
 
-        // speedMultiply scales only the drawn rotation; GetCurrentAngle still returns the unscaled
-        // m_currentAngle.
-        m_barrel.transform.rotation = AxialEuler(Quaternion.Euler(0, 0, -m_currentAngle * ZSController.speedMultiply));
+        // speedMultiply scales the sweep rate; the drawn rotation matches the angle GetCurrentAngle
+        // returns.
+        m_barrel.transform.rotation = AxialEuler(Quaternion.Euler(0, 0, -m_currentAngle));
     }
 
     public override string GetModelName()

@@ -43,7 +43,11 @@ public class PlayTests
         StartedGame.PlayUntil(() => StartedGame.Loaded() is BoomRotation, 3000);
         ZSBoomAbstract turning = StartedGame.Loaded();
         Assert.Equal("1_map1002", turning.transform.parent.name);
+        // Under the slow buff the barrel turns slower but is drawn at the angle the shot is fired at.
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffRegister, BuffType.SlowTime);
         while (Math.Abs(turning.GetCurrentAngle()) < 30) EngineLoop.Frame();
+        Assert.Equal((360 - turning.GetCurrentAngle()) % 360, turning.m_barrel.transform.rotation.eulerAngles.z, 2);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffCancellation, BuffType.SlowTime);
         StartedGame.Tap();
         EngineLoop.Frames(60);
         Assert.Equal(PlayerType.DEATH, PlayerController.instance.m_playerType);
