@@ -667,7 +667,7 @@ public void RegisterEvents (ZS_EVENT_MANAGER eventSystem)
 
 		int nameID= ZS_Entity<LocalModels.LocalModelManager>
 						.GetEntity().GetItem_AwardModelInstance().GetElementById(ID).nameIndex;
-		return LanguageManager.GetInfoByID(ID);
+		return LanguageManager.GetInfoByID(nameID);
 	}
 
 
