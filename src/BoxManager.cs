@@ -235,7 +235,7 @@ public class BoxManager : MonoBehaviour
                 SaveCurBoxData();
                 r = true;
             }
-            OnUpdateOfFrame();
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.box_refreshTime, leftTime);
         }
         return r;
     }

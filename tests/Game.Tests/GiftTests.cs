@@ -49,6 +49,27 @@ public class GiftTests
         Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
     }
 
+    // A chest being unlocked, as the home's unlock button sets it (iron chest: three hours), cut by the
+    // hour the home's chest video pays (GameStartViewModule.OnViewVideo_Box).
+    [Fact]
+    public void TheChestVideoCutsAnHourOffTheUnlockTime()
+    {
+        BoxDataInfo box = ModuleManager.GetGameDataModule().BoxDM.boxColumnDatas[0];
+        box.boxID = 2;
+        box.unlockState = BoxDataInfo.BoxStateType.Unlocking;
+        box.leftTime = 3 * 3600;
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.box_startTimer, string.Empty);
+        bool finished = BoxManager.Instance.CutTime(3600);
+        int left = box.leftTime;
+
+        box.boxID = 0;
+        box.unlockState = BoxDataInfo.BoxStateType.Lock;
+        box.leftTime = 0;
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.box_startTimer, string.Empty);
+        Assert.False(finished);
+        Assert.Equal(2 * 3600, left);
+    }
+
     [Fact]
     public void TheResultVideosTwoHundredStarsAreKept()
     {
