@@ -219,12 +219,12 @@ public class BuffLine : BuffBase
     protected override void CancellationBuff()
     {
         base.CancellationBuff();
-        GameObject.Destroy(lineDirReflexObj.gameObject);
-        GameObject.Destroy(emptyPointObj.gameObject);
+        if (lineDirReflexObj != null) GameObject.Destroy(lineDirReflexObj.gameObject);
+        if (emptyPointObj != null) GameObject.Destroy(emptyPointObj.gameObject);
         BuffListen = false;
         for (int i = 0; i < lineObjArray.Length; i++)
         {
-            GameObject.Destroy(lineObjArray[i].LineObj);
+            if (lineObjArray[i] != null) GameObject.Destroy(lineObjArray[i].LineObj);
         }
         lineObjArray = null;
     }

@@ -41,4 +41,26 @@ public class GameplayTests
             Object.DestroyImmediate(player);
         }
     }
+
+    // The Line buff from the loadout is cancelled with the others as a level ends (ZSController.OnCancleBuff),
+    // also when no tap has yet set it listening and drawing its line.
+    [Fact]
+    public void TheLineBuffCancelledBeforeTheFirstTapIsRemoved()
+    {
+        var player = new GameObject("Player");
+        BuffController buffs = BuffController.Building(player);
+        try
+        {
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffRegister, BuffType.Line);
+            EngineLoop.Frames(10);
+            Assert.False(BuffLine.BuffListen);
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffCancellation, BuffType.Line);
+            Assert.False(buffs.HaveBuff(BuffType.Line));
+        }
+        finally
+        {
+            buffs.DestroyLocal();
+            Object.DestroyImmediate(player);
+        }
+    }
 }
