@@ -245,7 +245,17 @@ public class Camera_RenderTex : MonoBehaviour
     {
         for (int i = 0; i < cam_RenderTexList.Count; i++)
         {
-            UnityEngine.Object.Destroy(cam_RenderTexList[i]);
+            if (cam_RenderTexList[i] != null)
+            {
+                RenderTexture tex = cam_RenderTexList[i].RenderTex;
+
+                cam_RenderTexList[i].GetComponent<Camera>().targetTexture = null;
+
+                tex.Release();
+                UnityEngine.Object.Destroy(tex);
+
+                UnityEngine.Object.Destroy(cam_RenderTexList[i].gameObject);
+            }
         }
 
         cam_RenderTexList.Clear();

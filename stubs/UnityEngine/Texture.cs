@@ -22,6 +22,11 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+
+        // Nothing is drawn, so there is no texture memory to free.
+        public void Release()
+        {
+        }
     }
 
     public class Sprite : Object
