@@ -159,8 +159,8 @@ public class ChestViewModule : ZS_VIEW_INTERFACE,ILanguage,ZS_EVENT_EXECUTE
         if (isReady)
         {
             IronSourceEvents.Instance.showVideoAD();
+            alreadyViewVideo = true;
         }
-        alreadyViewVideo = true;
     }
 
     public void DeployReward(LocalModels.Bean.Chest_Reward mReward)
@@ -284,6 +284,8 @@ public class ChestViewModule : ZS_VIEW_INTERFACE,ILanguage,ZS_EVENT_EXECUTE
     void OnClick_ViewVideo()
     {
         DoViewVideo();
+        if (!alreadyViewVideo)
+            return;
         Group_Btn.SetActive(false);
         Group_RoleView.SetActive(false);
         Group_Role.SetActive(false);
