@@ -57,19 +57,20 @@ public class CrownView : MonoBehaviour {
             isTimePause = value;
             if(isTimePause) {
                 effect.gameObject.SetActive(false);
+                lastStartTimer = isStartTimer;
                 isStartTimer = false;
                 lastAniState = aniState;
                 aniState = 0;
             } else {
                 effect.gameObject.SetActive(true);
                 aniState = lastAniState;
-                isInit = false;
-                isStartTimer = true;
+                isStartTimer = lastStartTimer;
             }
         }
     }
 
     private int lastAniState;
+    private bool lastStartTimer;
     public bool GetMathchTypeIsLevel {
         get {
             bool isTrue = ModuleManager.GetGameController.m_mathchType == MatchType.Level;
@@ -174,6 +175,7 @@ public class CrownView : MonoBehaviour {
     public void GameOver() {
         StopAllCoroutines();
         aniState = 0;
+        isStartTimer = false;
         nowCrownCondition = null;
     }
 
