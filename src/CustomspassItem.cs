@@ -93,7 +93,7 @@ public class CustomspassItem : MonoBehaviour {
         }
 
         set {
-            Sprite_Plus.enabled = false;
+            Sprite_Plus.enabled = value;
         }
     }
 
