@@ -37,8 +37,6 @@ public class GameApp : ZS_StateMachineController
 
         dataController.AddDataSystem(new LadderDataModule());
 
-        dataController.AddDataSystem(new RankingDataModule());
-
         dataController.AddDataSystem(new HomepageGiftDataModule());
 
         dataController.AddDataSystem(new LevelDataModule());
