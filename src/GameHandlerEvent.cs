@@ -160,7 +160,7 @@ public class GameHandlerEvent : MonoBehaviour
                     rocketSliderSpeed = 0.0f;
                 }
 
-                RocketDrag(Input.GetTouch(0).position, rocketSliderSpeed);
+                RocketDrag(Input.touchCount > 0 ? (Vector3)Input.GetTouch(0).position : Input.mousePosition, rocketSliderSpeed);
             }
             else
             {

@@ -53,4 +53,16 @@ public class PlayTests
         Assert.Equal(PlayerType.DEATH, PlayerController.instance.m_playerType);
         Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
     }
+
+    // The rocket's stay follows the finger; with no finger on the screen the frames play on.
+    [Fact]
+    public void TheRocketStayWithNoFingerOnTheScreenPlaysOn()
+    {
+        EnterLevelOne();
+        int logged = game.Log.Count;
+        GameHandlerEvent.isRocketStay = true;
+        try { EngineLoop.Frames(10); }
+        finally { GameHandlerEvent.isRocketStay = false; }
+        Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
+    }
 }
