@@ -39,8 +39,11 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
             //从资源文件夹加载资源
             T mPrefab = Resources.Load<T>(mPath + mName);
             //将该预制体添加到预制体列表中
-            listPrefab.Add(mPrefab);
-            listPrefabName.Add(mName, mPrefab);
+            if (mPrefab != null)
+            {
+                listPrefab.Add(mPrefab);
+                listPrefabName.Add(mName, mPrefab);
+            }
         }
         T mObj = null;
         if (listPrefabName.ContainsKey(mName))
@@ -118,11 +121,14 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
             //从资源文件夹加载资源
             T mPrefab = Resources.Load<T>(mPath + mName);
             //将该预制体添加到预制体列表中
-            listPrefab.Add(mPrefab);
-            listPrefabName.Add(mName, mPrefab);
+            if (mPrefab != null)
+            {
+                listPrefab.Add(mPrefab);
+                listPrefabName.Add(mName, mPrefab);
+            }
         }
         T mObj = null;
-        if (listPrefabName.ContainsKey(mName))
+        if (mObject != null || listPrefabName.ContainsKey(mName))
         {
             if (mObject == null)
             {
@@ -263,7 +269,14 @@ public class GameObjectPool<T> : MonoBehaviour where T : UnityEngine.Object
             {
                 if (mList[i] != null)
                 {
-                    Destroy(mList[i]);
+                    if (mList[i] is Component)
+                    {
+                        Destroy((mList[i] as Component).gameObject);
+                    }
+                    else
+                    {
+                        Destroy(mList[i]);
+                    }
                 }
             }
             mList.Clear();
