@@ -102,6 +102,7 @@ public class GameState :ZS_STATE_MACHINE ,ZS_EVENT_EXECUTE
         ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventRemove(EVENT_REGISTER.EVENT_REGISTER_ARRIVED_LADDER_TARGET, this);
         ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventRemove(EVENT_REGISTER.EVENT_REGISTER_CELBRATE, this);
         ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventRemove(EVENT_REGISTER.EVENT_REGISTER_SAFE_ANIMATION, this);
+        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventRemove(EVENT_REGISTER.EVENT_IN_SAFE_CHECH, this);
 
         if (m_gameController != null)
         {
