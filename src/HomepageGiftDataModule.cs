@@ -616,6 +616,7 @@ public class HomepageGiftDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
                 isCanActive = true;
                 if (oldGameTime <= 1)
                 {
+                    oldGameTime = 2;
                     OnResume();
                 }
 

@@ -116,19 +116,24 @@ public class ShopTests
         Assert.Equal(diamonds + 60, afterPaid);
     }
 
-    [Fact]
-    public void SalePopsUpOnTheHomeAfterEightBoardsAndItsBuyIsRefused()
+    // The offer's settings come from the config host, which LocalTime asks when it starts (the started
+    // game's own LocalTime found no network).
+    static HomepageGiftDataModule LoadSale()
     {
-        HomepageGiftDataModule sale = ZS_Entity<ZS_DataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift);
-        int boards = GameDM.tempBoardCount, diamonds = GameDM.GetDiamond();
-        // The offer's settings come from the config host, which LocalTime asks when it starts (the started
-        // game's own LocalTime found no network).
         LocalServers.Enabled = true;
         GameObject clock = new GameObject("LocalTime");
         clock.AddComponent<LocalTime>();
         EngineLoop.Frames(3);
         UnityEngine.Object.Destroy(clock);
         LocalServers.Enabled = false;
+        return ZS_Entity<ZS_DataSystemController>.GetEntity().GetDataModule<HomepageGiftDataModule>(DataNames.HomepageGift);
+    }
+
+    [Fact]
+    public void SalePopsUpOnTheHomeAfterEightBoardsAndItsBuyIsRefused()
+    {
+        HomepageGiftDataModule sale = LoadSale();
+        int boards = GameDM.tempBoardCount, diamonds = GameDM.GetDiamond();
         ShowHome();
 
         // What the home's ViewOpen asks each time it is shown.
@@ -157,6 +162,27 @@ public class ShopTests
         Assert.Equal(diamonds, afterBuy);
         Assert.True(stillOpen);
         Assert.InRange(System.TimeSpan.Parse(countdown).TotalSeconds, 7190, 7200); // the config host gives two hours
+    }
+
+    // Each home open asks again while the sale has not popped up (the started game sits in level 1, so it
+    // does not): the two hours count down from the first ask on.
+    [Fact]
+    public void SaleCountdownRunsOnAcrossHomeOpensBeforeItPopsUp()
+    {
+        HomepageGiftDataModule sale = LoadSale();
+        int boards = GameDM.tempBoardCount;
+        GameDM.tempBoardCount = 8;
+        sale.CheckHomepageGameTimes();
+        EngineLoop.Frames(240);
+        sale.CheckHomepageGameTimes();
+        EngineLoop.Frames(240);
+        sale.CheckHomepageGameTimes();
+        int left = sale.leftTime;
+        bool opened = Views.IsOpened(ViewNames.SaleViewModule);
+
+        GameDM.tempBoardCount = boards;
+        Assert.False(opened);
+        Assert.InRange(left, 7190, 7194); // eight seconds of frames off the config host's two hours
     }
 
     // Under SkinChange the report's star video is followed by an ad-board offer (ReportViewModule.SwitchTips).
