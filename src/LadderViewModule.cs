@@ -386,6 +386,7 @@ public class LadderViewModule : ZS_VIEW_INTERFACE, ZS_EVENT_EXECUTE, ILanguage
 			mBar.Find("RankUI_Bar_Diamond/RankUI_Bar_Diamond_Num").GetComponent<UILabel>().text = string.Format("×{0}", mReward.diamond.ToString());
 			// 宝箱
 			RankUI_Bar_Chest = mBar.Find("RankUI_Bar_Chest").GetComponent<UITexture>();	
+			RankUI_Bar_Chest.gameObject.SetActive(true);
 			if (!box_renderTexDic.ContainsKey(mReward.chest)) {
 				box_renderTexDic[mReward.chest] = Camera_RenderTex.LoadRenderTex(RankUI_Bar_Chest.transform);
 			}
