@@ -28,7 +28,7 @@ public class Loading : MonoBehaviour
         #region 游戏资源  
 
         #region DataPool
-        dicResourcesPath["PackFolderFolder/Sound/BackGroundMusic"] = typeof(AudioClip);
+        dicResourcesPath["PackFolder/Sound/BackGroundMusic"] = typeof(AudioClip);
         dicResourcesPath["PackFolder/Sound/JiangJin"] = typeof(AudioClip);
         dicResourcesPath["PackFolder/Sound/anniu"] = typeof(AudioClip);
         dicResourcesPath["PackFolder/Sound/goumai_baoshi_02"] = typeof(AudioClip);
@@ -237,6 +237,10 @@ public class Loading : MonoBehaviour
                     continue;
                 }
                 int index = files[i].Name.IndexOf(".json");
+                if (index < 0)
+                {
+                    continue;
+                }
                 string str = files[i].Name.Substring(0, index);
                 res.Add("MapJsonFile/" + str);
             }
@@ -251,7 +255,7 @@ public class Loading : MonoBehaviour
         lblProgress.text = (int)((float)loadIndex / listPath.Count * 100) + "%";
         if (obj is TextAsset)
         {
-            string key = path.Substring(8, path.Length - 8);
+            string key = path.Substring(12, path.Length - 12);
             PoolMapJson.dicMapJson[key] = obj as TextAsset;
         }
 
