@@ -86,7 +86,7 @@ public abstract class ObstacleBase : ElementObject,IEventObject
                 }
                 else
                 {
-                    mElementData.from = Vector3.forward * 360 * (mAim.m_startAngle > 0 ? 1 : -1);
+                    mElementData.from = Vector3.forward * 360 * (mAim.m_startAngle > 0 ? -1 : 1);
                 }
                 if (mAim.m_endAngle - mAim.m_startAngle < 360 && mAim.m_endAngle - mAim.m_startAngle > -360)
                 {
