@@ -407,10 +407,9 @@ public class ObstacleGold : ObstacleBase {
 
     void OnDestroy()
     {
-        if (propType==PropObstacleType.star)
-        {
-            EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_RefreshDoubleGold, e_RefreshDoubleGold);
-        }
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_RefreshDoubleGold, e_RefreshDoubleGold);
+        EventRegistrar.Builder.RemoveObject(EventNameList.e_PausePlayer, this);
+        EventRegistrar.Builder.RemoveObject(EventNameList.On_Refresh_SpeedSlow, this);
 
         DespawnEffect();
         
