@@ -31,6 +31,8 @@ public class ObstacleLevelEnding : GroundBase {
 
     override public void OnCollisionRegister(Collision collision)
     {
+        if (!isActive)
+            return;
 	
 		if (effect != null)
 			effect.gameObject.SetActive (true);

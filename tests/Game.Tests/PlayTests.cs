@@ -65,4 +65,36 @@ public class PlayTests
         finally { GameHandlerEvent.isRocketStay = false; }
         Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
     }
+
+    [Fact]
+    public void TheLevelEndHitTwiceEndsTheLevelOnce()
+    {
+        // The level end as the maps lay it out (1_map1004.layout), met by the player shot from level 1's
+        // first cannon, then met again after the two came apart.
+        for (int i = 0; i < 600 && StartedGame.Loaded() == null; i++) EngineLoop.Frame();
+        StartedGame.Tap();
+        var end = new GameObject("LevelEnding");
+        end.AddComponent<BoxCollider>().size = new Vector3(7.2f, 1f, 2f);
+        end.AddComponent<ObstacleLevelEnding>();
+        Transform player = PlayerController.instance.transform;
+
+        int endings = 0;
+        EventDispatcher.EventHandler handler = data => endings++;
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.On_LevelEnding, handler);
+        try
+        {
+            end.transform.position = player.position;
+            EngineLoop.Frame();
+            end.transform.position = player.position + new Vector3(20f, 0f, 0f);
+            EngineLoop.Frame();
+            end.transform.position = player.position;
+            EngineLoop.Frame();
+            Assert.Equal(1, endings);
+        }
+        finally
+        {
+            EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.On_LevelEnding, handler);
+            UnityEngine.Object.DestroyImmediate(end);
+        }
+    }
 }
