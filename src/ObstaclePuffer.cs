@@ -37,6 +37,12 @@ public class ObstaclePuffer : ObstacleBase
         return 3;
     }
 
+    void OnDestroy()
+    {
+        EventRegistrar.Builder.RemoveObject(EventNameList.e_PausePlayer, this);
+        EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.On_PufferDeathByWall, OnDie);
+    }
+
     void OnDie(object mData)
     {
         if (pufferIndex == (int)mData)
