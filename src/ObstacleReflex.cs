@@ -112,7 +112,7 @@ public class ObstacleReflex : ObstacleBase
     public void DoReflect()
     {
         Debug.Log("DoReflect");
-        PlayerController.instance.transform.up = Vector3.Reflect(this.transform.position, PlayerController.instance.transform.up);
+        PlayerController.instance.transform.up = Vector3.Reflect(PlayerController.instance.transform.up, this.transform.up);
     }
 
 
