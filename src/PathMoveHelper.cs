@@ -14,6 +14,7 @@ public class PathMoveHelper : MonoBehaviour
     public float _speed = 1;//單位米
 
     float _savedSpeed;//紀錄暫存速度
+    int _speedChangeCount;
     Action _callback;
     Vector3[] thePath;
     float pathLength;
@@ -55,13 +56,15 @@ public class PathMoveHelper : MonoBehaviour
 
     void SetSpeed(float speed)
     {
-        _savedSpeed = _speed;
+        if (_speedChangeCount++ == 0)
+            _savedSpeed = _speed;
         _speed = speed;
     }
 
     void RevertSpeed()
     {
-        _speed = _savedSpeed;
+        if (--_speedChangeCount == 0)
+            _speed = _savedSpeed;
     }
 
     void Update()
