@@ -1226,9 +1226,9 @@ public class PlayerController : MonoBehaviour
             Rigidbody rocketM_Rigidbody = gameObject.GetComponentInChildren<Rigidbody>();
             rocketM_Rigidbody.useGravity = true;
             rocketM_Rigidbody.constraints = RigidbodyConstraints.None;
-            rocketM_Rigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
-            rocketM_Rigidbody.constraints = RigidbodyConstraints.FreezeRotationX;
-            rocketM_Rigidbody.constraints = RigidbodyConstraints.FreezeRotationY;
+            rocketM_Rigidbody.constraints |= RigidbodyConstraints.FreezePositionZ;
+            rocketM_Rigidbody.constraints |= RigidbodyConstraints.FreezeRotationX;
+            rocketM_Rigidbody.constraints |= RigidbodyConstraints.FreezeRotationY;
         }
     }
 
