@@ -166,6 +166,7 @@ public class PoolMap : GameObjectPool<Transform>
     {
         for (int i = PrefabList.instance.list.Count - 1; i >= 0; i--)
         {
+            if (PrefabList.instance.list[i] == null) continue;
             if (PrefabList.instance.list[i] != null && dicPool.ContainsKey(PrefabList.instance.list[i].objName) == false)
             {
                 dicPool[PrefabList.instance.list[i].objName] = new List<Transform>();
