@@ -348,7 +348,7 @@ public class PropsDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
 
     public void SetPropTimes(PropType propType, int count = 1)
     {
-        UsedDic[propType]++;
+        UsedDic[propType] += count;
     }
 
     public void ClearBettleData()
