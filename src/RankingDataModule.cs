@@ -34,7 +34,8 @@ public class RankingDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
 
         yield return www;
 
-        fieldGolbleJson = www.text;
+        fieldGolbleJson = string.IsNullOrEmpty(www.error) ? www.text : string.Empty;
+        www.Dispose();
 
         listPlayer.Clear();
         listPlayer = DeployGolbleRanking(JsonMapper.ToObject(fieldGolbleJson));
@@ -59,6 +60,8 @@ public class RankingDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
         }
 
         listPlayer = listPlayer.OrderByDescending(a => a.m_Score).ToList();
+        for (int i = 0; i < listPlayer.Count; i++)
+            listPlayer[i].m_Index = i + 1;
     }
 
     void e_HandleFBRankingList(object mValue)
