@@ -423,7 +423,7 @@ public class ReportViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         group_Ladder_Info_Next = m_gameobjectDic["group_Ladder_Info_Next"];
         lbl_LadderRanking_Next = m_gameobjectDic["lbl_LadderRanking_Next"].GetComponent<UILabel>();
         lbl_LadderScore_Next = m_gameobjectDic["lbl_LadderScore_Next"].GetComponent<UILabel>();
-        pic_Ladder_Type_Next = m_gameobjectDic["pic_Ladder_Type_Current"].GetComponent<UISprite>();
+        pic_Ladder_Type_Next = m_gameobjectDic["pic_Ladder_Type_Next"].GetComponent<UISprite>();
 
         Group_Ladder_Info = m_gameobjectDic["Group_Ladder_Info"];
         #endregion
@@ -893,9 +893,12 @@ public class ReportViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
             btn_Next.SetActive(false);
             Restart.gameObject.SetActive(true);//随机模式按钮
 
-            ZS_AudioController.Instantiate().PlayEffectAudio("PackFolder/Sound/Dush_Report_sound", 1.0f);
-            newbest.SetActive(false);
-            Effect_lihua.SetActive(false);
+            if (ModuleManager.GetGameController.m_mathchType != MatchType.Infinite)
+            {
+                ZS_AudioController.Instantiate().PlayEffectAudio("PackFolder/Sound/Dush_Report_sound", 1.0f);
+                newbest.SetActive(false);
+                Effect_lihua.SetActive(false);
+            }
         }
 
         // With isDebugCannon set, a cleared level advances on its own after one second through
@@ -1849,8 +1852,8 @@ public class ReportViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
     /// <summary>
     /// Returns early when ShowConnectTips returns true or a video was already started. Otherwise it
     /// plays the video if one is ready and logs the tap for the current slot type, or shows text
-    /// 1002 if none is ready. alreadyViewVideo is set in both cases, so the button stays inert
-    /// until a Deploy method runs again.
+    /// 1002 if none is ready. alreadyViewVideo is set only when a video plays; the button then stays
+    /// inert until a Deploy method runs again.
     /// </summary>
     void OnClick_RewarGold()
     {
@@ -1867,6 +1870,7 @@ public class ReportViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         if (hasVideo)
         {
             IronSourceEvents.Instance.showVideoAD();
+            alreadyViewVideo = true;
 
             if (tipsType == ReportShowType.GoldViewVideo)
             {
@@ -1891,8 +1895,6 @@ public class ReportViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
 
             ViewTools.ShowPromptText(LanguageManager.GetInfoByID(1002));
         }
-
-        alreadyViewVideo = true;
     }
 
     /// <summary>
