@@ -166,7 +166,7 @@ public class RoleDataElement
 	}
 
 	public bool DoUnlock(){
-		int surplus = PieceNum - levelUpData.pieceNum;
+		int surplus = PieceNum - roleData.pieceNum;
 		if (surplus >= 0) {
 			SetIsUnLock (true);
 			SetPieceNum(surplus);
