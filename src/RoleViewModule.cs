@@ -184,7 +184,7 @@ public class RoleViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         btn_Unlock.onClick.Add(new EventDelegate(() => { OnClick_Unlock(); }));
         btn_UpNormalSkill = m_gameobjectDic["btn_UpNormalSkill"].GetComponent<UIButton>();
         btn_UpNormalSkill.onClick.Add(new EventDelegate(() => { OnClick_UpNormalSkill(); }));
-        btn_UpNormalSkill_Max = m_gameobjectDic["btn_UpNormalSkill"].GetComponent<UIButton>();
+        btn_UpNormalSkill_Max = m_gameobjectDic["btn_UpNormalSkill_Max"].GetComponent<UIButton>();
         btn_UpNormalSkill_Max.onClick.Add(new EventDelegate(() => { OnClick_UpNormalSkill_Max(); }));
         btn_LevelUp = m_gameobjectDic["btn_LevelUp"].GetComponent<UIButton>();
         btn_LevelUp.onClick.Add(new EventDelegate(() => { OnClick_LevelUp(); }));
@@ -408,6 +408,7 @@ public class RoleViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
     {
         Group_UpNormalSkill.SetActive(true);
         btn_UpNormalSkill.gameObject.SetActive(true);
+        btn_UpNormalSkill_Max.gameObject.SetActive(false);
         lbl_UpNormalSkill_Name.text = string.Format("{0}", LanguageManager.GetInfoByID(currNormalSkill.skillName), upNormal_currSkill_Level);
         lbl_UpNormalSkill_Lvl.text = string.Format("Lv.{0} [00FF41FF]{1}[-]", upNormal_currSkill_Level, upNormal_currSkill_Level >= upNormal_Highest ? string.Empty : "+1");
 
