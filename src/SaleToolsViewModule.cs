@@ -97,8 +97,9 @@ public class SaleToolsViewModule : ZS_VIEW_INTERFACE, ZS_EVENT_EXECUTE
 
         for (int i = 0; i < tools_gift_count; i++)
         {
-            // Slots at or past the reward count are skipped, not cleared. With three rewards,
-            // slots 3 and 4 keep whatever they showed before.
+            // Slots at or past the reward count are hidden. With three rewards, slots 3 and 4
+            // are not shown.
+            toolsItems[i].gameObject.SetActive(i < rs.Count);
             if (i < rs.Count)
             {
                 var award = ShopDM.GetItem_AwardByID(rs[i].ItemID);
