@@ -528,8 +528,16 @@ public class SceneController : MonoBehaviour
         ZS_AudioController.Instantiate().PlayEffectAudio("PackFolder/Sound/muxiangsui2_sound", 0.3f);
         for (int i = 0; i < m_maps.Count; i++)
         {
-            PoolManager.instance.poolMap.DoDeSpawn(m_maps[i].transform);
-            Destroy(m_maps[i]);
+            var obj_name = m_maps[i].GetComponent<MapElement>().name;
+            if (GameLauncher.instance.jsonMapTest && !obj_name.Contains("6001") && !obj_name.Contains("6002") && !obj_name.Contains("106001") && !obj_name.Contains("106002"))
+            {
+                RecoverPoolMap(m_maps[i]);
+            }
+            else
+            {
+                m_maps[i].GetComponent<MapElement>().OnRecovery();
+                PoolManager.instance.poolMap.DoDeSpawn(m_maps[i].transform);
+            }
         }
         m_maps.Clear();
 
@@ -618,7 +626,10 @@ public class SceneController : MonoBehaviour
             _obj.transform.position = new Vector3(0, m_count * m_mapHight, 0);
         _obj.transform.parent = this.gameObject.transform;
 
-        MapData _curMapData = CreateMapDataByObstacleId();
+        MapData _curMapData = new MapData(curCannonWave
+            , waveIdList
+            , createObstacleNum
+            , obstacleId);
 
         mapDataDic[_obj] = _curMapData;
 
