@@ -17,7 +17,11 @@ public class ScenePreloadManager : MonoBehaviour
 	{
 		foreach (string key in m_PreloadedObjects.Keys)
 		{
-			Object.Destroy(m_PreloadedObjects[key]);
+			Object obj = m_PreloadedObjects[key];
+			if (obj != null && !(obj is GameObject) && !(obj is Component))
+			{
+				Resources.UnloadAsset(obj);
+			}
 		}
 		m_PreloadedObjects.Clear();
 	}

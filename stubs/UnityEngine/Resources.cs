@@ -56,6 +56,13 @@ namespace UnityEngine
             return request;
         }
 
+        // Forgets the asset, so the next Load reads its file again.
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (KeyValuePair<string, Object> loaded in new List<KeyValuePair<string, Object>>(s_Loaded))
+                if (ReferenceEquals(loaded.Value, assetToUnload)) s_Loaded.Remove(loaded.Key);
+        }
+
         // The asset read from this file, read once; null when there is no such file.
         static Object Cached(string file)
         {
