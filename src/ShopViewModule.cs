@@ -379,7 +379,7 @@ public class ShopViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         diamonView.grid.Reposition();
         diamonView.gameObject.SetActive(dcount != 0);
 
-        posY -= dcount == 0 ? 0 : (diamonView.grid.cellHeight) * dcount + 20;
+        posY -= dcount == 0 ? 0 : (diamonView.grid.cellHeight) * ((dcount - 1) / 3 + 1) + 20;
         #endregion
 
         #region surprise
@@ -450,9 +450,9 @@ public class ShopViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         #region RemoveAD
         int rcount = removeData.Count;
         removeADView.shopItem.gameObject.SetActive(false);
+        posY -= (int)(((surpriseCount - 1) / 2 + 1) * surpriseView.grid.cellHeight);
         if (GameDataModule.IsShowRemoveAD())
         {
-            posY -= (int)(((surpriseCount - 1) / 2 + 1) * surpriseView.grid.cellHeight);
             removeADView.transform.localPosition = new Vector3(0, posY, 0);
             removeData.Sort((Shop_Config x, Shop_Config y) => -x.sortIndex.CompareTo(y.sortIndex));
             SetObjState<Shop_Gift_Item>(removeItemList, rcount);
