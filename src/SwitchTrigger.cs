@@ -122,7 +122,7 @@ public class SwitchTrigger : ObstacleBase
             switchTimeCount--;
         }
 
-        if (switchTimeCount == 0)
+        if (switchTimeCount <= 0)
         {
             ChangeSwitchState();
         }
