@@ -354,14 +354,6 @@ public class TurntableViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUT
             ViewTools.ShowPromptText(LanguageManager.GetInfoByID(1002));
             return;
         }
-        if (ModuleManager.GetTurntableDataModule().FressTimes_Video > 0)
-        {
-            ModuleManager.GetTurntableDataModule().FressTimes_Video -= 1;
-        }
-
-        ModuleManager.GetTurntableDataModule().TurnTimes += 1;
-
-
         isViewingVideo = true;
         //调用视频接口
         IronSourceEvents.Instance.showVideoAD();
@@ -384,6 +376,12 @@ public class TurntableViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUT
         if (_callBack == VideoCallBack.Reward)
         {
             isViewingVideo = false;
+            if (ModuleManager.GetTurntableDataModule().FressTimes_Video > 0)
+            {
+                ModuleManager.GetTurntableDataModule().FressTimes_Video -= 1;
+            }
+
+            ModuleManager.GetTurntableDataModule().TurnTimes += 1;
             int i = ModuleManager.GetTurntableDataModule().DoRandom();
             if (i >= 0)
             {

@@ -104,4 +104,25 @@ public class LadderTests
         Assert.Equal(3, refusedSpins);
         Assert.Equal("Not enough diamonds", prompt);
     }
+
+    // The video button spins once the ad pays; an ad that can't be shown (no ad unit loaded, the ad
+    // manager's own no-video path) answers unrewarded and leaves the spins and their price alone.
+    [Fact]
+    public void AnUnrewardedVideoUsesNoSpin()
+    {
+        TurntableDataModule turntable = ModuleManager.GetTurntableDataModule();
+        Views.OpenView(ViewNames.m_TurntableViewModule);
+        int spins = turntable.TurnTimes, videoSpins = turntable.FressTimes_Video;
+        var adID = typeof(TorvadorAdManager).GetField("m_RewardVideoAdID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        object loaded = adID.GetValue(TorvadorAdManager.Instance);
+        adID.SetValue(TorvadorAdManager.Instance, null);
+        UICamera.DispatchClick(StartedGame.Child(GameObject.Find("UITurntableUIView(Clone)"), "btn_Video"));
+        EngineLoop.Frames(60);
+        int spinsAfter = turntable.TurnTimes, videoSpinsAfter = turntable.FressTimes_Video;
+
+        adID.SetValue(TorvadorAdManager.Instance, loaded);
+        Views.CloseView(ViewNames.m_TurntableViewModule);
+        Assert.Equal(spins, spinsAfter);
+        Assert.Equal(videoSpins, videoSpinsAfter);
+    }
 }
