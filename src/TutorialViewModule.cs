@@ -62,6 +62,7 @@ public class TutorialViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
 
     GameObject pointToTarget;
     int poinToTargetLayer;
+    bool pointToTargetPanelAdded;
 
     public void SetTutorialItem(TutorialManager.TutorialItem item)
     {
@@ -77,7 +78,7 @@ public class TutorialViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         if (pointToTarget != null)
         {
             NGUITools.SetLayer(pointToTarget.gameObject, poinToTargetLayer);
-            if (pointToTarget.GetComponent<UIPanel>() != null)
+            if (pointToTargetPanelAdded && pointToTarget.GetComponent<UIPanel>() != null)
             {
                 GameObject.Destroy(pointToTarget.GetComponent<UIPanel>());
             }
@@ -102,7 +103,8 @@ public class TutorialViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
         }
 
         pointToTarget = ViewTools.collectAllGameObjects(source_obj)[tutorialItem.stepList[tutorialIndex].PointToObjName];
-        if (pointToTarget.GetComponent<UIPanel>() == null)
+        pointToTargetPanelAdded = pointToTarget.GetComponent<UIPanel>() == null;
+        if (pointToTargetPanelAdded)
         {
             pointToTarget.AddComponent<UIPanel>();
         }
@@ -133,7 +135,7 @@ public class TutorialViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
             picArrow.transform.localPosition.y + targetHeight / 2 + picArrow.height / 2 + 10, picArrow.transform.localPosition.z);
 
         twnArrowPos.from = picArrow.transform.localPosition;
-        twnArrowPos.to.Set(picArrow.transform.localPosition.x, picArrow.transform.localPosition.y + 70, picArrow.transform.position.z);
+        twnArrowPos.to.Set(picArrow.transform.localPosition.x, picArrow.transform.localPosition.y + 70, picArrow.transform.localPosition.z);
         twnArrowPos.PlayForward();
 
         if (tutorialItem.stepList[tutorialIndex].isHaveDialogBg)
