@@ -154,9 +154,8 @@ public class ViewTools {
 		case CurrencyType.star:
 			count = LocalDatabase.StarCount;
 			count += mValue;
-			// Unlike DoConsumption, stars must stay strictly above zero: 10 held and -10 requested
-			// returns false.
-			isfinish = count>0;
+			// As in DoConsumption, stars may reach zero: 10 held and -10 requested returns true.
+			isfinish = count>=0;
 			break;
 		case CurrencyType.Rolepiece:
 

@@ -99,11 +99,13 @@ public class RoleTests
     public void ASkillLevelIsPaidInStarsAndRefusedWithoutThem()
     {
         int stars = LocalDatabase.StarCount;
+        ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA(21, 200)); // exactly the level's cost
         RoleDataElement role = OpenRoles(0);
         Click("btn_NormalSkill_2");
+        bool affordable = StartedGame.Child(GameLauncher.instance.roleUI, "btn_UpNormalSkill").GetComponent<UIButton>().isEnabled;
         Click("btn_UpNormalSkill");
         int level = role.attr_SkillNormal_2;
-        int paid = stars - LocalDatabase.StarCount;
+        int paid = 200 - LocalDatabase.StarCount;
         Click("btn_NormalSkill_2");
         int levelAtCap = role.attr_SkillNormal_2;
         bool upEnabled = StartedGame.Child(GameLauncher.instance.roleUI, "btn_UpNormalSkill").GetComponent<UIButton>().isEnabled;
@@ -113,6 +115,7 @@ public class RoleTests
         ZS_Entity<ZS_EVENT_MANAGER>.GetEntity().EventDistribute(new ZS_EVENTDATA(21, stars));
         Click("btn_CloseUpNormalSkill");
         CloseRoles();
+        Assert.True(affordable);
         Assert.Equal(2, level);
         Assert.Equal(200, paid);
         Assert.Equal(2, levelAtCap);
