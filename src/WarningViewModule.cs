@@ -133,6 +133,7 @@ public class WarningViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUTE
 	public Transform UIEffect_TxtTips_Effect1(string mInfo)
 	{
         Transform mUITipsBase =  PoolManager.instance.poolEffect.DoSpawnNew ("UIEffect_UI_TxtTips_Effect1", Group_NormalTxtTips, 0);
+		mUITipsBase.Find ("lbl_Txt").GetComponent<UILabel> ().text = mInfo;
 
 	
         te_NormalTxt_Effect = ViewTools.PlayTweenElement(te_NormalTxt_Effect, mUITipsBase, TweentriggerType._onRefresh);

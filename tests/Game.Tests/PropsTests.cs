@@ -219,6 +219,25 @@ public class PropsTests
         Assert.True(maps.Find("Effect_LdTarget").GetComponent<Collider>().enabled);
     }
 
+    // The player meeting the ladder target line in endless tips the HUD with the reached target.
+    [Fact]
+    public void ReachingTheLadderTargetShowsItsTip()
+    {
+        bool clock = LocalTime.HaveLocal;
+        LocalTime.HaveLocal = true; // the trusted clock was reached: the ladder's target line shows
+        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(1, true); // the start's tutorial seen
+        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(2, true);
+        StartLevel();
+        EndlessFromReportHome();
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.e_ArriveLadderTarget, true); // as the target line's contact sends it
+        EngineLoop.Frames(5);
+        LocalTime.HaveLocal = clock;
+        GameObject tip = Child(GameLauncher.instance.gameObject, "Group_NormalTxtTips/UIEffect_UI_TxtTips_Effect1");
+
+        string target = ModuleManager.GetLadderDataModule().LadderElement.LadderData.instantScore.ToString();
+        Assert.Equal(LanguageManager.GetInfoByID(1159).Replace("XXXX", target), Child(tip, "lbl_Txt").GetComponent<UILabel>().text);
+    }
+
     // As the report's Home button: endless mode and its map; then the home's Btn_InfiniteStart.
     static void EndlessFromReportHome()
     {
