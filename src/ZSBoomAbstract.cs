@@ -65,7 +65,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
                 }
                 break;
             case CannonDataType.Rotate:
-                if (tp != null)
+                if (tr != null)
                 {
                     cannonType = (int)CannonSubType.Universal_ROATION;
                 }
@@ -106,7 +106,7 @@ public abstract class ZSBoomAbstract : ElementObject, IEventObject
                 }
                 else
                 {
-                    element.from = Vector3.forward * 360 * ((br.m_startAngle > 0) ? 1 : -1);
+                    element.from = Vector3.forward * 360 * ((br.m_startAngle > 0) ? -1 : 1);
                 }
                 if (br.m_endAngle - br.m_startAngle < 360f && br.m_endAngle - br.m_startAngle > -360f)
                 {
