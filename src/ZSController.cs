@@ -601,9 +601,12 @@ public class ZSController : MonoBehaviour, ZS_EVENT_EXECUTE
 				this.GetExcelDataModule.UpdateGameOverTimes();
 			}
 
-			yield return new WaitForSeconds(0.1f);
+			if (gameType == GameType.ENDING)
+			{
+				yield return new WaitForSeconds(0.1f);
 
-			this.GetExcelDataModule.UpdateGameOverTimes();
+				this.GetExcelDataModule.UpdateGameOverTimes();
+			}
 		}
 	}
 

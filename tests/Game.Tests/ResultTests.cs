@@ -152,6 +152,26 @@ public class ResultTests
         }
     }
 
+    // A death in the level's first cannons (below the continue's line) ends the run at once: home, one game over counted.
+    [Fact]
+    public void AnEarlyDeathGoesHomeAndCountsOneGameOver()
+    {
+        int overs = PlayerPrefs.GetInt("GameOverTimes", 0);
+        PlayLevelOneUntil(() => StartedGame.Loaded() != null);
+        UnityEngine.Object.FindObjectsOfType<ObstacleWall>().First().OnCollisionRegister(null); // the player hits a wall
+        EngineLoop.Frames(180);
+        try
+        {
+            Assert.False(GameLauncher.instance.GameContinueUI.activeSelf);
+            Assert.True(GameLauncher.instance.homeUI.activeSelf);
+            Assert.Equal(overs + 1, PlayerPrefs.GetInt("GameOverTimes", 0));
+        }
+        finally
+        {
+            ZS_Entity<ZS_ViewSystemController>.GetEntity().CloseView("HomeUIViewModule");
+        }
+    }
+
     [Fact]
     public void AClearedLevelShowsItsResultAndYesStartsTheNext()
     {
