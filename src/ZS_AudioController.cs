@@ -65,7 +65,7 @@ public class ZS_AudioController : MonoBehaviour
                 return;
             }
         }
-        if (m_player.clip == null || m_player.clip.name != _bgname)
+        if (m_player.clip == null || m_player.clip.name != System.IO.Path.GetFileName(_bgname))
         {
             m_player.clip = LoadController.Load<AudioClip>(_bgname);
             m_player.loop = true;
@@ -82,7 +82,7 @@ public class ZS_AudioController : MonoBehaviour
             return;
         }
         string _bgname = "PackFolder/Sound/BackGroundMusic";
-        if (m_player.clip == null || m_player.clip.name != "PackFolder/Sound/BackGroundMusic")
+        if (m_player.clip == null || m_player.clip.name != System.IO.Path.GetFileName(_bgname))
         {
             m_player.clip = LoadController.Load<AudioClip>(_bgname);
             m_player.loop = true;
