@@ -188,9 +188,10 @@ public class ZS_FileEditTool {
 
             string dir_to = Path.Combine(_to, infos[i].Name);
 
-            // Each subfolder's result is discarded here, so a failure inside it never reaches the
-            // caller's result.
-            CopyDirectory(dir_from, dir_to);
+            // A failed subfolder result is raised again here, so it reaches the caller's result.
+            ZS_FileCatchData sub = CopyDirectory(dir_from, dir_to);
+
+            if (!sub.state) throw new IOException(sub.message);
         }
     }
 }
