@@ -44,7 +44,7 @@ public class ttbLevelSelectViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_E
         LevelDataModule levelDataModule = ModuleManager.GetLevelDataModule();
         int currentLevelIndex = levelDataModule.GetCurrentLevelIndex();
         int pageButtonCount = m_LevelSelectUIView.GetPageButtonCount();
-        var currentPage = (currentLevelIndex / pageButtonCount) + 1;
+        var currentPage = ((currentLevelIndex - 1) / pageButtonCount) + 1;
         m_LevelSelectUIView.SetPage(currentPage);
         ModuleManager.GetGameDataModule().LevelDM.isSelectingLVL = true;
 

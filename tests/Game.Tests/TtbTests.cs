@@ -82,6 +82,19 @@ public class TtbTests
         });
     }
 
+    // The select opens on the page holding the current level: level 6 is the last of page 1.
+    [Fact]
+    public void TheLevelSelectOpensOnThePageOfTheCurrentLevel()
+    {
+        WithTtbUI(() =>
+        {
+            ModuleManager.GetLevelDataModule().SetCurrentLevelIndex(6);
+            ZS_Entity<ZS_ViewSystemController>.GetEntity().OpenView("LevelSelectUIViewModule");
+            ModuleManager.GetLevelDataModule().SetCurrentLevelIndex(1);
+            Assert.Equal("1/200", game.Label(GameLauncher.instance.LevelSelectUI, "pageTipLabel"));
+        });
+    }
+
     // The built host on a save of its own under `--ui SkinChange`: a level from the ttb level select, the
     // screen tapped after each of `waits` frames (when the shot reaches the next cannon), then its result.
     static string PlayInTheHost(string data, int level, params int[] waits)
