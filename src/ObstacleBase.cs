@@ -383,7 +383,7 @@ public abstract class ObstacleBase : ElementObject,IEventObject
     }
 
 
-    void OnDestroy()
+    public virtual void OnDestroy()
     {
         EventRegistrar.Builder.RemoveObject(EventNameList.e_PausePlayer, this);
 

@@ -405,10 +405,10 @@ public class ObstacleGold : ObstacleBase {
         }
     }
 
-    void OnDestroy()
+    public override void OnDestroy()
     {
+        base.OnDestroy();
         EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.e_RefreshDoubleGold, e_RefreshDoubleGold);
-        EventRegistrar.Builder.RemoveObject(EventNameList.e_PausePlayer, this);
         EventRegistrar.Builder.RemoveObject(EventNameList.On_Refresh_SpeedSlow, this);
 
         DespawnEffect();

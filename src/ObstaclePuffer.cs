@@ -37,9 +37,9 @@ public class ObstaclePuffer : ObstacleBase
         return 3;
     }
 
-    void OnDestroy()
+    public override void OnDestroy()
     {
-        EventRegistrar.Builder.RemoveObject(EventNameList.e_PausePlayer, this);
+        base.OnDestroy();
         EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.On_PufferDeathByWall, OnDie);
     }
 
