@@ -198,15 +198,23 @@ public class PropsTests
         Assert.Equal(MatchType.Infinite, ModuleManager.GetGameController.m_mathchType);
     }
 
-    [Fact]
-    public void EndlessSegmentsFollowOnAndGoUnderTheLadderTargetLine()
+    // Endless with the ladder's markers and target line shown: the trusted clock reached, the start's
+    // tutorial seen. Returns the clock's state before, for the test to put back.
+    static bool EndlessWithTheLadderShown()
     {
         bool clock = LocalTime.HaveLocal;
-        LocalTime.HaveLocal = true; // the trusted clock was reached: the ladder's markers show
-        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(1, true); // the start's tutorial seen
+        LocalTime.HaveLocal = true;
+        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(1, true);
         ModuleManager.GetLadderDataModule().SetLadderTask_isDone(2, true);
         StartLevel();
         EndlessFromReportHome();
+        return clock;
+    }
+
+    [Fact]
+    public void EndlessSegmentsFollowOnAndGoUnderTheLadderTargetLine()
+    {
+        bool clock = EndlessWithTheLadderShown();
         GameObject first = SceneController.instance.m_maps[0];
         StartedGame.PlayUntil(() => SceneController.instance.m_count >= 8, 3000);
         LocalTime.HaveLocal = clock;
@@ -223,12 +231,7 @@ public class PropsTests
     [Fact]
     public void ReachingTheLadderTargetShowsItsTip()
     {
-        bool clock = LocalTime.HaveLocal;
-        LocalTime.HaveLocal = true; // the trusted clock was reached: the ladder's target line shows
-        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(1, true); // the start's tutorial seen
-        ModuleManager.GetLadderDataModule().SetLadderTask_isDone(2, true);
-        StartLevel();
-        EndlessFromReportHome();
+        bool clock = EndlessWithTheLadderShown();
         EventDispatcher.Instance.InvokeTrigger(EventNameList.e_ArriveLadderTarget, true); // as the target line's contact sends it
         EngineLoop.Frames(5);
         LocalTime.HaveLocal = clock;
