@@ -8,7 +8,6 @@ public class BuffGold : BuffBase
 
     public override void Initialization(float mAdditionalTime)
     {
-        base.Initialization(mAdditionalTime);
         buffType = BuffType.doubleGold;
         propType = PropObstacleType.doubleStar;
 
@@ -17,6 +16,7 @@ public class BuffGold : BuffBase
         buffTime = max_BuffTime;
         buffIcon = "jineng_shuangbeijiangli";
         buffIcon_bg = "jineng_shuangbeijiangli_2";
+        base.Initialization(mAdditionalTime);
     }
 
     protected override void RegisterBuff()

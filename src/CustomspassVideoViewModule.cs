@@ -123,9 +123,9 @@ public class CustomspassVideoViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT
 	{
 		if (!isViewVideo)
 		{
-			isViewVideo = true;
 			if (IronSourceEvents.Instance.isReadyVideoAd())
 			{
+				isViewVideo = true;
 				UmengUtils.m_builder.SendMessageByID(GAEventType.VIDEO_TOOLS, umeng);
 				IronSourceEvents.Instance.showVideoAD();
 			}

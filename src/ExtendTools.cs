@@ -546,7 +546,7 @@ public static class ExtendTools
             if (tempDelay == null)
             {
                 tempDelay = tween.gameObject.AddComponent<TweenDelay>();
-                tempDelay.InitTween(tween, -2);
+                tempDelay.InitTween(tween, mValue);
             }
             tempDelay.ChangeDelay();
         }

@@ -535,10 +535,6 @@ public class LadderDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
     private Ladder_Reward DoDownReport()
     {
         var reward = LadderElement.GetDownReward;
-        if (ladderID > 1)
-        {
-            ladderID -= 1;
-        }
         SetLadderID(ladderID);
         return reward;
     }
@@ -587,7 +583,7 @@ public class LadderDataModule : ZS_DATA_INTERFACE, ZS_EVENT_EXECUTE
             SetRemainingTime((int)compute);
         }
 
-        tempSeason = (int)Convert.ToInt64(t.TotalSeconds / 86400d);   //当前赛季ID
+        tempSeason = (int)Convert.ToInt64(Math.Floor(t.TotalSeconds / 86400d));   //当前赛季ID
 
         RefreshAIScore();//刷新AI分数
         if (CurrentSeason == 0)
@@ -969,7 +965,7 @@ public class LadderPlayer
     /// </summary>
     public void DeployScore(int mValue)
     {
-        for (int i = 0; i < listMomentScore.Count; i++)
+        for (int i = listMomentScore.Count - 1; i >= 0; i--)
         {
             if ((86400 - mValue) >= listMomentTime[i])
             {

@@ -77,7 +77,7 @@ public abstract class ObstacleBase : ElementObject,IEventObject
         else if (this is ObstacleAim)
         {
             ObstacleAim mAim = this as ObstacleAim;
-            if (mAim.m_automatically)
+            if (mAim.m_automaticallyAim)
             {
                 mElementData = new ElementData();
                 if (mAim.m_startAngle < 360)

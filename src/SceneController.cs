@@ -309,7 +309,7 @@ public class SceneController : MonoBehaviour
             if (createObstacle2Num == waveIdList2.Count)
             {
                 createObstacle2Num = 0;
-                int waveCount = ZS_Entity<LocalModels.LocalModelManager>.GetEntity().GetCannon_waveModelInstance().GetAllElements().Count;
+                int waveCount = ZS_Entity<LocalModels.LocalModelManager>.GetEntity().GetCannon_wave2ModelInstance().GetAllElements().Count;
 
                 if (curCannonWave2.ID + 1 <= waveCount)
                 {

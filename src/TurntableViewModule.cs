@@ -372,10 +372,10 @@ public class TurntableViewModule : ZS_VIEW_INTERFACE, ILanguage, ZS_EVENT_EXECUT
         }
 
         VideoCallBack _callBack = (VideoCallBack)mValue;
+        isViewingVideo = false;
 
         if (_callBack == VideoCallBack.Reward)
         {
-            isViewingVideo = false;
             if (ModuleManager.GetTurntableDataModule().FressTimes_Video > 0)
             {
                 ModuleManager.GetTurntableDataModule().FressTimes_Video -= 1;

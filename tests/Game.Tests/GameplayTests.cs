@@ -42,6 +42,33 @@ public class GameplayTests
         }
     }
 
+    // The buff's time display (play_propItem) is told the buff as it is registered, with its type and time.
+    [Fact]
+    public void ADoubleGoldBuffAnnouncesItsTypeAndTime()
+    {
+        ZS_DataSystemController data = ZS_Entity<ZS_DataSystemController>.GetEntity();
+        if (data.GetDataModule<GameDataModule>(DataNames.GAME) == null)
+            data.AddDataSystem(new GameDataModule());
+        BuffType type = BuffType.NON;
+        float time = 0;
+        EventDispatcher.EventHandler handler = buff => { type = ((BuffBase)buff).buffType; time = ((BuffBase)buff).max_BuffTime; };
+        EventDispatcher.Instance.AddListenerTrigger(EventNameList.On_RefreshBuffTime, handler);
+        var player = new GameObject("Player");
+        BuffController buffs = BuffController.Building(player);
+        try
+        {
+            EventDispatcher.Instance.InvokeTrigger(EventNameList.e_BuffRegister, BuffType.doubleGold);
+            Assert.Equal(BuffType.doubleGold, type);
+            Assert.Equal(20f, time);
+        }
+        finally
+        {
+            EventDispatcher.Instance.RemoveListenerTrigger(EventNameList.On_RefreshBuffTime, handler);
+            buffs.DestroyLocal();
+            Object.DestroyImmediate(player);
+        }
+    }
+
     // The Line buff from the loadout is cancelled with the others as a level ends (ZSController.OnCancleBuff),
     // also when no tap has yet set it listening and drawing its line.
     [Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using LocalModels.Bean;
 using UnityEngine;
 using Xunit;
@@ -68,6 +70,48 @@ public class LadderTests
         Assert.Equal(5, diamondsGot);
     }
 
+    // A season missed after the one reported costs one tier: topping tier 2 goes up to tier 3 for the
+    // season played, and back to tier 2 for the one missed.
+    [Fact]
+    public void ASeasonMissedCostsOneTier()
+    {
+        LadderDataModule ladder = ModuleManager.GetLadderDataModule();
+        ladder.SetLadderID(2);
+        int from = ladder.LadderID;
+        ladder.listPlayer.Find(p => p.m_ID == "-1").m_Score = 1000000;
+        ladder.SetCurrentSeason(0);
+        DateTime noon = DateTime.Today.AddHours(12);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshTime, noon);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshTime, noon.AddDays(2));
+
+        Assert.Equal(2, from);
+        Assert.Equal(2, ladder.LadderID);
+        Assert.Equal(LadderReportType.Down, (LadderReportType)ladder.ShowRewardType);
+    }
+
+    // A season day runs from the module's rollover to the next one, and as its moments pass the ladder's
+    // other players reach the score of the latest one.
+    [Fact]
+    public void WithinASeasonDayTheSeasonStaysAndThePlayersReachTheirLatestScore()
+    {
+        LadderDataModule ladder = ModuleManager.GetLadderDataModule();
+        // As the module counts: the local 1970-01-01, and the day turning 20 h after midnight UTC.
+        DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        DateTime day = DateTime.SpecifyKind(epoch.AddDays(20000).AddHours(-20), DateTimeKind.Utc);
+        ladder.SetCurrentSeason(0);
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshTime, day.AddHours(1));
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshTime, day.AddDays(1).AddHours(1)); // reported: new players
+        int season = ladder.CurrentSeason;
+        ladder.SetRemainingTime(0); // the day's moments all passed
+        EventDispatcher.Instance.InvokeTrigger(EventNameList.OnRefreshTime, day.AddDays(1).AddHours(13));
+        List<LadderPlayer> others = ladder.listPlayer.FindAll(p => p.m_ID != "-1" && p.ListMomentScore.Count > 0);
+
+        Assert.Equal(20001, season);
+        Assert.Equal(season, ladder.CurrentSeason);
+        Assert.NotEmpty(others);
+        Assert.All(others, p => Assert.Equal(p.ListMomentScore.Max(), p.m_Score));
+    }
+
     [Fact]
     public void ASpinCostsFiveTimesSpinsPlusFiveAndGrantsThePrizeTheTipsName()
     {
@@ -106,7 +150,8 @@ public class LadderTests
     }
 
     // The video button spins once the ad pays; an ad that can't be shown (no ad unit loaded, the ad
-    // manager's own no-video path) answers unrewarded and leaves the spins and their price alone.
+    // manager's own no-video path) answers unrewarded and leaves the spins and their price alone, and the
+    // button's next video, which pays, spins.
     [Fact]
     public void AnUnrewardedVideoUsesNoSpin()
     {
@@ -116,13 +161,19 @@ public class LadderTests
         var adID = typeof(TorvadorAdManager).GetField("m_RewardVideoAdID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         object loaded = adID.GetValue(TorvadorAdManager.Instance);
         adID.SetValue(TorvadorAdManager.Instance, null);
-        UICamera.DispatchClick(StartedGame.Child(GameObject.Find("UITurntableUIView(Clone)"), "btn_Video"));
+        GameObject video = StartedGame.Child(GameObject.Find("UITurntableUIView(Clone)"), "btn_Video");
+        UICamera.DispatchClick(video);
         EngineLoop.Frames(60);
         int spinsAfter = turntable.TurnTimes, videoSpinsAfter = turntable.FressTimes_Video;
-
         adID.SetValue(TorvadorAdManager.Instance, loaded);
+        UICamera.DispatchClick(video);
+        for (int i = 0; i < 15 * 60 && !Views.IsOpened(ViewNames.TurntableTipsViewModule); i++) EngineLoop.Frame();
+        int spinsPaid = turntable.TurnTimes;
+
+        Views.CloseView(ViewNames.TurntableTipsViewModule);
         Views.CloseView(ViewNames.m_TurntableViewModule);
         Assert.Equal(spins, spinsAfter);
         Assert.Equal(videoSpins, videoSpinsAfter);
+        Assert.Equal(spins + 1, spinsPaid);
     }
 }

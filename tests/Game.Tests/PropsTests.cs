@@ -129,6 +129,11 @@ public class PropsTests
         Click(hud, "PropItem1");
         bool videoOffered = Views.IsOpened(ViewNames.CustomspassUI_Video);
         GameObject video = Views.GetViewModule<CustomspassVideoViewModule>(ViewNames.CustomspassUI_Video).UIRoot;
+        var ads = typeof(TorvadorAdManager).GetField("ms_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        object ready = ads.GetValue(null);
+        ads.SetValue(null, null); // no video ready: the tap shows nothing, and the next one still can
+        Click(video, "btn_BuyB");
+        ads.SetValue(null, ready);
         Click(video, "btn_BuyB");
         EngineLoop.Frames(5);
         int given = props.GetPropCount(PropsDataModule.PropType.JumpCannon1);
@@ -225,6 +230,20 @@ public class PropsTests
         Assert.Equal(2, SceneController.instance.m_maps.Count);
         Assert.Equal("75%", maps.GetChild(2).Find("Group_Info/lbl_Txt").GetComponent<UILabel>().text);
         Assert.True(maps.Find("Effect_LdTarget").GetComponent<Collider>().enabled);
+    }
+
+    // After three low-score games in a row endless draws its segments from the easy waves (Cannon_wave2);
+    // when their two rows are used up the normal waves take over.
+    [Fact]
+    public void TheEasyWavesRunOutIntoTheNormalOnes()
+    {
+        bool clock = EndlessWithTheLadderShown();
+        for (int i = 0; i < 3; i++) ModuleManager.GetGameDataModule().SaveHistoryScore(); // as each game ends, none reaching 50
+        int count = SceneController.instance.m_count;
+        for (int i = 0; i < 5; i++) SceneController.instance.LoadMap(); // as the player moves on
+        LocalTime.HaveLocal = clock;
+
+        Assert.Equal(count + 5, SceneController.instance.m_count);
     }
 
     // The player meeting the ladder target line in endless tips the HUD with the reached target.
